@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace DalnoTra
+{
+    public class CFileInfo
+    {
+        private DateTime mCreationDate;
+        private string mPathName;
+
+        public DateTime CreationDate
+        {
+            get { return mCreationDate; }
+            set { mCreationDate = value; }
+        }
+        public string PathName
+        {
+            get { return mPathName; }
+            set { mPathName = value; }
+        }
+    }
+
+    public class CFilesInCreationDateOrder
+    {
+        /// <summary>
+        /// Returns the top-level files matching SearchPattern, keyed and ordered by creation time
+        /// with the oldest first. Any exception, such as a missing folder, gives null instead of a
+        /// list.
+        /// </summary>
+        public static SortedList<DateTime, CFileInfo> GetFilesInDirectory(string Folder, string SearchPattern)
+        {
+            try
+            {
+                SortedList <DateTime, CFileInfo> FileList = new SortedList<DateTime, CFileInfo>();
+                string[] FileNames;
+                FileNames = Directory.GetFiles(Folder, SearchPattern, SearchOption.TopDirectoryOnly);
+                foreach (string FileName in FileNames)
+                {
+                    CFileInfo FileInfo = new CFileInfo();
+                    FileInfo.PathName = FileName;
+                    FileInfo.CreationDate = File.GetCreationTime(FileName);
+                    // SortedList.Add throws on a duplicate key. Two files with the same creation
+                    // time therefore make the whole call return null.
+                    FileList.Add(FileInfo.CreationDate, FileInfo);
+                }
+                return FileList;
+            }
+            catch (Exception)
+            {
+            }
+            return null;
+        }
+    }
+}
