@@ -115,6 +115,7 @@ namespace DalnoTra
             listViewData.DoubleClick += new EventHandler(this.listViewData_DoubleClick);
             listViewData.Click += new EventHandler(this.listViewData_Click);
             listViewData.ItemChangedEvent += new ChangedEventHandler(this.listViewData_ItemChangedEvent);
+            listViewData.SelectedIndexChanged += new ClickedEventHandler(this.listViewData_SelectedIndexChanged);
             // 
             // SimpleDataListView
             // 

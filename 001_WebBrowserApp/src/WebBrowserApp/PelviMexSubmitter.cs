@@ -32,6 +32,7 @@ namespace WebBrowserApp
         private C1.Win.C1Ribbon.RibbonSeparator ribbonSeparator11;
         private C1.Win.C1Ribbon.RibbonButton ribbonDetailsReFill;
         private C1.Win.C1Ribbon.RibbonButton ribbonSaveSubmittedList;
+        private C1.Win.C1Ribbon.RibbonButton ribbonButtonDeleteDirectory;
         private C1.Win.C1Ribbon.RibbonTab ribbonTabSupport;
         private C1.Win.C1Ribbon.RibbonGroup ribbonGroupHelp21;
         private C1.Win.C1Ribbon.RibbonButton ribbonButtonCloseSave61;
@@ -93,6 +94,7 @@ namespace WebBrowserApp
             this.ribbonBrowserLoadDirectory = new C1.Win.C1Ribbon.RibbonButton();
             this.ribbonDetailsReFill = new C1.Win.C1Ribbon.RibbonButton();
             this.ribbonSaveSubmittedList = new C1.Win.C1Ribbon.RibbonButton();
+            this.ribbonButtonDeleteDirectory = new C1.Win.C1Ribbon.RibbonButton();
             this.ribbonLabelTotalDirectories = new C1.Win.C1Ribbon.RibbonLabel();
             this.ribbonLabelSubmittedDirectories = new C1.Win.C1Ribbon.RibbonLabel();
             this.ribbonGroup1 = new C1.Win.C1Ribbon.RibbonGroup();
@@ -168,6 +170,7 @@ namespace WebBrowserApp
             this.ribbonGroup12.Items.Add(this.ribbonBrowserLoadDirectory);
             this.ribbonGroup12.Items.Add(this.ribbonDetailsReFill);
             this.ribbonGroup12.Items.Add(this.ribbonSaveSubmittedList);
+            this.ribbonGroup12.Items.Add(this.ribbonButtonDeleteDirectory);
             this.ribbonGroup12.Items.Add(this.ribbonLabelTotalDirectories);
             this.ribbonGroup12.Items.Add(this.ribbonLabelSubmittedDirectories);
             this.ribbonGroup12.Text = "Directory";
@@ -201,6 +204,16 @@ namespace WebBrowserApp
             this.ribbonSaveSubmittedList.ToolTip = "Export the list of directories that have been submitted to";
             this.ribbonSaveSubmittedList.Visible = false;
             this.ribbonSaveSubmittedList.Click += new System.EventHandler(this.ribbonSaveSubmittedList_Click);
+            // 
+            // ribbonButtonDeleteDirectory
+            // 
+            this.ribbonButtonDeleteDirectory.ID = "ribbonButtonDeleteDirectory";
+            this.ribbonButtonDeleteDirectory.LargeImage = global::WebBrowserApp.Properties.Resources.remove_32_hot;
+            this.ribbonButtonDeleteDirectory.SmallImage = global::WebBrowserApp.Properties.Resources.remove_32_hot;
+            this.ribbonButtonDeleteDirectory.Text = "Delete Directory";
+            this.ribbonButtonDeleteDirectory.TextImageRelation = C1.Win.C1Ribbon.TextImageRelation.ImageAboveText;
+            this.ribbonButtonDeleteDirectory.ToolTip = "Remove the current directory from the list";
+            this.ribbonButtonDeleteDirectory.Click += new System.EventHandler(this.ribbonButtonDeleteDirectory_Click);
             // 
             // ribbonLabelTotalDirectories
             // 
