@@ -66,7 +66,7 @@ namespace Tests
         }
 
         [Fact]
-        public void NewSavesTheEditedSiteThenSwitchingBackShowsIt()
+        public void NewSavesTheEditedSiteThenSwitchingBackShowsItAndMakesItTheLastSite()
         {
             using (PelviMexSubmitter Form = Start())
             {
@@ -87,6 +87,8 @@ namespace Tests
                 Assert.Equal(First.PathName, Shown(Form).PathName);
                 Assert.Equal("http://first.example.com", Shown(Form).URL);
                 Assert.Contains(SavedSites(), s => s.URL == "http://second.example.com");
+                using (PelviMexSubmitter Restarted = new PelviMexSubmitter())
+                    Assert.Equal(First.PathName, Shown(Restarted).PathName);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -120,6 +121,28 @@ namespace Tests
             Assert.Equal(new[] { Site.URL, Site.Name, Site.Email, Site.Reciprocal, Site.Keywords },
                 new[] { Loaded.URL, Loaded.Name, Loaded.Email, Loaded.Reciprocal, Loaded.Keywords });
             Assert.False(Loaded.UseDescriptionForMeta);
+        }
+
+        [Fact]
+        public void BritishNumberTextIsReadAndWrittenWhateverTheCulture()
+        {
+            CultureInfo Culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                double Value;
+                Assert.Equal("1234.5", CNumericGlobalization.DoubleToBritishString(1234.5));
+                Assert.Equal(1234.5, CNumericGlobalization.BritishStringToDouble("1,234.5"));
+                Assert.True(CNumericGlobalization.TryParse("\u00a312.50", out Value));
+                Assert.Equal(12.5, Value);
+                Assert.Equal("1234,5", CNumericGlobalization.EnsureStringLocal("1234.5"));
+                Assert.Equal("1234.5", CNumericGlobalization.EnsureStringBritish("1234,5"));
+                Assert.Equal("no number", CNumericGlobalization.EnsureStringLocal("no number"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = Culture;
+            }
         }
     }
 }

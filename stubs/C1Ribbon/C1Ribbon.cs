@@ -10,10 +10,10 @@ namespace C1.Win.C1Ribbon
 {
     public class C1Ribbon : Control, ISupportInitialize
     {
-        private readonly ToolStrip tabStrip = new ToolStrip();
-        private readonly ToolStrip groupStrip = new ToolStrip();
-        private RibbonTab selected;
-        private bool initializing;
+        private readonly ToolStrip mTabStrip = new ToolStrip();
+        private readonly ToolStrip mGroupStrip = new ToolStrip();
+        private RibbonTab mSelected;
+        private bool mInitializing;
 
         public C1Ribbon()
         {
@@ -22,18 +22,18 @@ namespace C1.Win.C1Ribbon
             Tabs = new RibbonCollection<RibbonTab>(TabsChanged);
             QatHolder = new RibbonQat();
 
-            tabStrip.GripStyle = ToolStripGripStyle.Hidden;
-            tabStrip.Dock = DockStyle.Top;
+            mTabStrip.GripStyle = ToolStripGripStyle.Hidden;
+            mTabStrip.Dock = DockStyle.Top;
 
-            groupStrip.GripStyle = ToolStripGripStyle.Hidden;
+            mGroupStrip.GripStyle = ToolStripGripStyle.Hidden;
             // Flow keeps every item at its own size and wraps instead of hiding items in an overflow.
-            groupStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
-            groupStrip.AutoSize = false;
-            groupStrip.Dock = DockStyle.Fill;
+            mGroupStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
+            mGroupStrip.AutoSize = false;
+            mGroupStrip.Dock = DockStyle.Fill;
 
             // Fill first, then Top: docking lays out the last-added control first.
-            Controls.Add(groupStrip);
-            Controls.Add(tabStrip);
+            Controls.Add(mGroupStrip);
+            Controls.Add(mTabStrip);
         }
 
         public RibbonCollection<RibbonTab> Tabs { get; }
@@ -44,30 +44,30 @@ namespace C1.Win.C1Ribbon
 
         public void BeginInit()
         {
-            initializing = true;
+            mInitializing = true;
         }
 
         public void EndInit()
         {
-            initializing = false;
+            mInitializing = false;
             TabsChanged();
         }
 
         private void TabsChanged()
         {
-            if (initializing)
+            if (mInitializing)
             {
                 return;
             }
-            tabStrip.Items.Clear();
+            mTabStrip.Items.Clear();
             foreach (RibbonTab tab in Tabs)
             {
-                tab.Owner = this;
-                tabStrip.Items.Add(tab.Header);
+                tab.mOwner = this;
+                mTabStrip.Items.Add(tab.mHeader);
             }
-            if (selected == null && Tabs.Count > 0)
+            if (mSelected == null && Tabs.Count > 0)
             {
-                selected = Tabs[0];
+                mSelected = Tabs[0];
             }
             ShowSelected();
         }
@@ -75,11 +75,11 @@ namespace C1.Win.C1Ribbon
         // Called by a tab when its caption is clicked.
         internal void SelectTab(RibbonTab tab)
         {
-            if (tab == selected)
+            if (tab == mSelected)
             {
                 return;
             }
-            selected = tab;
+            mSelected = tab;
             ShowSelected();
             tab.RaiseSelect();
         }
@@ -87,7 +87,7 @@ namespace C1.Win.C1Ribbon
         // Called by a tab when its groups, or a group's items, change.
         internal void TabChanged(RibbonTab tab)
         {
-            if (!initializing && tab == selected)
+            if (!mInitializing && tab == mSelected)
             {
                 ShowSelected();
             }
@@ -97,45 +97,45 @@ namespace C1.Win.C1Ribbon
         {
             foreach (RibbonTab tab in Tabs)
             {
-                tab.Header.Checked = tab == selected;
+                tab.mHeader.Checked = tab == mSelected;
             }
-            groupStrip.SuspendLayout();
-            groupStrip.Items.Clear();
-            if (selected != null)
+            mGroupStrip.SuspendLayout();
+            mGroupStrip.Items.Clear();
+            if (mSelected != null)
             {
                 bool first = true;
-                foreach (RibbonGroup group in selected.Groups)
+                foreach (RibbonGroup group in mSelected.Groups)
                 {
                     if (!first)
                     {
-                        groupStrip.Items.Add(group.Divider);
+                        mGroupStrip.Items.Add(group.mDivider);
                     }
                     first = false;
-                    groupStrip.Items.Add(group.Caption);
+                    mGroupStrip.Items.Add(group.mCaption);
                     foreach (RibbonItem item in group.Items)
                     {
-                        groupStrip.Items.Add(item.ToolItem);
+                        mGroupStrip.Items.Add(item.mToolItem);
                     }
                 }
             }
-            groupStrip.ResumeLayout();
+            mGroupStrip.ResumeLayout();
         }
     }
 
     public class RibbonTab
     {
-        internal readonly ToolStripButton Header = new ToolStripButton();
-        internal C1Ribbon Owner;
+        internal readonly ToolStripButton mHeader = new ToolStripButton();
+        internal C1Ribbon mOwner;
 
         public RibbonTab()
         {
             Groups = new RibbonCollection<RibbonGroup>(GroupsChanged);
-            Header.Click += (s, e) => Owner?.SelectTab(this);
+            mHeader.Click += (s, e) => mOwner?.SelectTab(this);
         }
 
         public string ID { get; set; }
-        public string Text { get => Header.Text; set => Header.Text = value; }
-        public string ToolTip { get => Header.ToolTipText; set => Header.ToolTipText = value; }
+        public string Text { get => mHeader.Text; set => mHeader.Text = value; }
+        public string ToolTip { get => mHeader.ToolTipText; set => mHeader.ToolTipText = value; }
         public RibbonCollection<RibbonGroup> Groups { get; }
 
         public event EventHandler Select;
@@ -149,27 +149,27 @@ namespace C1.Win.C1Ribbon
         {
             foreach (RibbonGroup group in Groups)
             {
-                group.Owner = this;
+                group.mOwner = this;
             }
-            Owner?.TabChanged(this);
+            mOwner?.TabChanged(this);
         }
     }
 
     public class RibbonGroup
     {
-        internal readonly ToolStripLabel Caption = new ToolStripLabel();
-        internal readonly ToolStripSeparator Divider = new ToolStripSeparator();
-        internal RibbonTab Owner;
+        internal readonly ToolStripLabel mCaption = new ToolStripLabel();
+        internal readonly ToolStripSeparator mDivider = new ToolStripSeparator();
+        internal RibbonTab mOwner;
 
         public RibbonGroup()
         {
-            Caption.Font = new Font(Caption.Font, FontStyle.Bold);
-            Caption.ForeColor = Color.DimGray;
-            Items = new RibbonCollection<RibbonItem>(() => Owner?.GroupsChanged());
+            mCaption.Font = new Font(mCaption.Font, FontStyle.Bold);
+            mCaption.ForeColor = Color.DimGray;
+            Items = new RibbonCollection<RibbonItem>(() => mOwner?.GroupsChanged());
         }
 
         public string ID { get; set; }
-        public string Text { get => Caption.Text; set => Caption.Text = value; }
+        public string Text { get => mCaption.Text; set => mCaption.Text = value; }
         public RibbonCollection<RibbonItem> Items { get; }
     }
 

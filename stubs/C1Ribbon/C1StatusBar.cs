@@ -8,31 +8,31 @@ namespace C1.Win.C1Ribbon
 {
     public class C1StatusBar : Control, ISupportInitialize
     {
-        private readonly ToolStrip leftStrip = new ToolStrip();
-        private readonly ToolStrip rightStrip = new ToolStrip();
-        private readonly Panel rightPanel = new Panel();
-        private bool initializing;
+        private readonly ToolStrip mLeftStrip = new ToolStrip();
+        private readonly ToolStrip mRightStrip = new ToolStrip();
+        private readonly Panel mRightPanel = new Panel();
+        private bool mInitializing;
 
         public C1StatusBar()
         {
             Dock = DockStyle.Bottom;
             Height = 22;
-            LeftPaneItems = new RibbonCollection<RibbonItem>(() => Fill(leftStrip, LeftPaneItems));
-            RightPaneItems = new RibbonCollection<RibbonItem>(() => Fill(rightStrip, RightPaneItems));
+            LeftPaneItems = new RibbonCollection<RibbonItem>(() => Fill(mLeftStrip, LeftPaneItems));
+            RightPaneItems = new RibbonCollection<RibbonItem>(() => Fill(mRightStrip, RightPaneItems));
 
-            foreach (ToolStrip strip in new[] { leftStrip, rightStrip })
+            foreach (ToolStrip strip in new[] { mLeftStrip, mRightStrip })
             {
                 strip.GripStyle = ToolStripGripStyle.Hidden;
                 strip.LayoutStyle = ToolStripLayoutStyle.HorizontalStackWithOverflow;
                 strip.AutoSize = false;
                 strip.Dock = DockStyle.Fill;
             }
-            rightPanel.Dock = DockStyle.Right;
-            rightPanel.Controls.Add(rightStrip);
+            mRightPanel.Dock = DockStyle.Right;
+            mRightPanel.Controls.Add(mRightStrip);
 
             // Fill first, then Right: docking lays out the last-added control first.
-            Controls.Add(leftStrip);
-            Controls.Add(rightPanel);
+            Controls.Add(mLeftStrip);
+            Controls.Add(mRightPanel);
         }
 
         public RibbonCollection<RibbonItem> LeftPaneItems { get; }
@@ -40,25 +40,25 @@ namespace C1.Win.C1Ribbon
 
         public int RightPaneWidth
         {
-            get => rightPanel.Width;
-            set => rightPanel.Width = value;
+            get => mRightPanel.Width;
+            set => mRightPanel.Width = value;
         }
 
         public void BeginInit()
         {
-            initializing = true;
+            mInitializing = true;
         }
 
         public void EndInit()
         {
-            initializing = false;
-            Fill(leftStrip, LeftPaneItems);
-            Fill(rightStrip, RightPaneItems);
+            mInitializing = false;
+            Fill(mLeftStrip, LeftPaneItems);
+            Fill(mRightStrip, RightPaneItems);
         }
 
         private void Fill(ToolStrip strip, RibbonCollection<RibbonItem> items)
         {
-            if (initializing)
+            if (mInitializing)
             {
                 return;
             }
@@ -66,7 +66,7 @@ namespace C1.Win.C1Ribbon
             strip.Items.Clear();
             foreach (RibbonItem item in items)
             {
-                strip.Items.Add(item.ToolItem);
+                strip.Items.Add(item.mToolItem);
             }
             strip.ResumeLayout();
         }

@@ -9,32 +9,32 @@ namespace C1.Win.C1Ribbon
 {
     public sealed class RibbonCollection<T> : IEnumerable<T>
     {
-        private readonly List<T> list = new List<T>();
-        private readonly Action changed;
+        private readonly List<T> mList = new List<T>();
+        private readonly Action mChanged;
 
         internal RibbonCollection(Action changed)
         {
-            this.changed = changed;
+            mChanged = changed;
         }
 
-        public int Count => list.Count;
+        public int Count => mList.Count;
 
-        public T this[int index] => list[index];
+        public T this[int index] => mList[index];
 
         public void Add(T item)
         {
-            list.Add(item);
-            changed();
+            mList.Add(item);
+            mChanged();
         }
 
         public void Clear()
         {
-            list.Clear();
-            changed();
+            mList.Clear();
+            mChanged();
         }
 
-        public IEnumerator<T> GetEnumerator() => list.GetEnumerator();
+        public IEnumerator<T> GetEnumerator() => mList.GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => mList.GetEnumerator();
     }
 }

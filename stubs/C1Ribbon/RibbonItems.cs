@@ -14,35 +14,35 @@ namespace C1.Win.C1Ribbon
 
     public abstract class RibbonItem
     {
-        internal readonly ToolStripItem ToolItem;
+        internal readonly ToolStripItem mToolItem;
 
         // ToolStripItem.Visible reads false while its strip is not on screen (another tab is
         // selected, the form is not shown yet), so the value the program set is kept here.
-        private bool visible = true;
+        private bool mVisible = true;
 
         internal RibbonItem(ToolStripItem toolItem)
         {
-            ToolItem = toolItem;
+            mToolItem = toolItem;
         }
 
         public string ID { get; set; }
 
         internal bool VisibleValue
         {
-            get => visible;
+            get => mVisible;
             set
             {
-                visible = value;
-                ToolItem.Visible = value;
+                mVisible = value;
+                mToolItem.Visible = value;
             }
         }
     }
 
     public class RibbonButton : RibbonItem
     {
-        private readonly ToolStripButton button;
-        private Image largeImage;
-        private Image smallImage;
+        private readonly ToolStripButton mButton;
+        private Image mLargeImage;
+        private Image mSmallImage;
 
         public RibbonButton() : this("")
         {
@@ -50,28 +50,28 @@ namespace C1.Win.C1Ribbon
 
         public RibbonButton(string text) : base(new ToolStripButton(text))
         {
-            button = (ToolStripButton)ToolItem;
-            button.ImageScaling = ToolStripItemImageScaling.None;
-            button.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            button.Click += (s, e) => Click?.Invoke(this, e);
+            mButton = (ToolStripButton)mToolItem;
+            mButton.ImageScaling = ToolStripItemImageScaling.None;
+            mButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            mButton.Click += (s, e) => Click?.Invoke(this, e);
         }
 
-        public string Text { get => button.Text; set => button.Text = value; }
-        public string ToolTip { get => button.ToolTipText; set => button.ToolTipText = value; }
+        public string Text { get => mButton.Text; set => mButton.Text = value; }
+        public string ToolTip { get => mButton.ToolTipText; set => mButton.ToolTipText = value; }
         public bool Visible { get => VisibleValue; set => VisibleValue = value; }
         public object Tag { get; set; }
 
         // Buttons show their large image; the small one is used only when there is no large one.
         public Image LargeImage
         {
-            get => largeImage;
-            set { largeImage = value; button.Image = largeImage ?? smallImage; }
+            get => mLargeImage;
+            set { mLargeImage = value; mButton.Image = mLargeImage ?? mSmallImage; }
         }
 
         public Image SmallImage
         {
-            get => smallImage;
-            set { smallImage = value; button.Image = largeImage ?? smallImage; }
+            get => mSmallImage;
+            set { mSmallImage = value; mButton.Image = mLargeImage ?? mSmallImage; }
         }
 
         // ImageAboveText is the only layout; the button is built that way.
@@ -86,33 +86,33 @@ namespace C1.Win.C1Ribbon
         {
         }
 
-        public string Text { get => ToolItem.Text; set => ToolItem.Text = value; }
-        public string ToolTip { get => ToolItem.ToolTipText; set => ToolItem.ToolTipText = value; }
+        public string Text { get => mToolItem.Text; set => mToolItem.Text = value; }
+        public string ToolTip { get => mToolItem.ToolTipText; set => mToolItem.ToolTipText = value; }
         public bool Visible { get => VisibleValue; set => VisibleValue = value; }
     }
 
     // A toggle button that draws a check box in front of its text.
     public class RibbonCheckBox : RibbonItem
     {
-        private readonly ToolStripButton button;
+        private readonly ToolStripButton mButton;
 
         public RibbonCheckBox() : base(new ToolStripButton())
         {
-            button = (ToolStripButton)ToolItem;
-            button.CheckOnClick = true;
-            button.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-            button.ImageScaling = ToolStripItemImageScaling.None;
-            button.Image = Glyph(false);
-            button.CheckedChanged += (s, e) =>
+            mButton = (ToolStripButton)mToolItem;
+            mButton.CheckOnClick = true;
+            mButton.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+            mButton.ImageScaling = ToolStripItemImageScaling.None;
+            mButton.Image = Glyph(false);
+            mButton.CheckedChanged += (s, e) =>
             {
-                button.Image = Glyph(button.Checked);
+                mButton.Image = Glyph(mButton.Checked);
                 CheckedChanged?.Invoke(this, e);
             };
         }
 
-        public string Text { get => button.Text; set => button.Text = value; }
-        public string ToolTip { get => button.ToolTipText; set => button.ToolTipText = value; }
-        public bool Checked { get => button.Checked; set => button.Checked = value; }
+        public string Text { get => mButton.Text; set => mButton.Text = value; }
+        public string ToolTip { get => mButton.ToolTipText; set => mButton.ToolTipText = value; }
+        public bool Checked { get => mButton.Checked; set => mButton.Checked = value; }
         public bool Visible { get => VisibleValue; set => VisibleValue = value; }
 
         public event EventHandler CheckedChanged;
@@ -137,34 +137,34 @@ namespace C1.Win.C1Ribbon
 
     public class RibbonProgressBar : RibbonItem
     {
-        private readonly ToolStripProgressBar bar;
+        private readonly ToolStripProgressBar mBar;
 
         public RibbonProgressBar() : base(new ToolStripProgressBar())
         {
-            bar = (ToolStripProgressBar)ToolItem;
-            bar.Minimum = 0;
-            bar.Maximum = 100;
+            mBar = (ToolStripProgressBar)mToolItem;
+            mBar.Minimum = 0;
+            mBar.Maximum = 100;
         }
 
-        public string ToolTip { get => bar.ToolTipText; set => bar.ToolTipText = value; }
-        public int Value { get => bar.Value; set => bar.Value = value; }
+        public string ToolTip { get => mBar.ToolTipText; set => mBar.ToolTipText = value; }
+        public int Value { get => mBar.Value; set => mBar.Value = value; }
     }
 
     // A drop-down button whose list is Items; choosing an entry raises that entry's Click.
     public class RibbonMenu : RibbonItem
     {
-        private readonly ToolStripDropDownButton menu;
+        private readonly ToolStripDropDownButton mMenu;
 
         public RibbonMenu() : base(new ToolStripDropDownButton())
         {
-            menu = (ToolStripDropDownButton)ToolItem;
+            mMenu = (ToolStripDropDownButton)mToolItem;
             Items = new RibbonCollection<RibbonItem>(FillDropDown);
-            menu.DropDownOpening += (s, e) => DropDown?.Invoke(this, e);
-            menu.MouseEnter += (s, e) => MouseEnter?.Invoke(this, e);
+            mMenu.DropDownOpening += (s, e) => DropDown?.Invoke(this, e);
+            mMenu.MouseEnter += (s, e) => MouseEnter?.Invoke(this, e);
         }
 
-        public string Text { get => menu.Text; set => menu.Text = value; }
-        public string ToolTip { get => menu.ToolTipText; set => menu.ToolTipText = value; }
+        public string Text { get => mMenu.Text; set => mMenu.Text = value; }
+        public string ToolTip { get => mMenu.ToolTipText; set => mMenu.ToolTipText = value; }
         public bool GripHandleVisible { get; set; }
         public RibbonCollection<RibbonItem> Items { get; }
 
@@ -173,10 +173,10 @@ namespace C1.Win.C1Ribbon
 
         private void FillDropDown()
         {
-            menu.DropDownItems.Clear();
+            mMenu.DropDownItems.Clear();
             foreach (RibbonItem item in Items)
             {
-                menu.DropDownItems.Add(item.ToolItem);
+                mMenu.DropDownItems.Add(item.mToolItem);
             }
         }
     }

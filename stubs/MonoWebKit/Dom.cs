@@ -62,15 +62,15 @@ namespace Mono.WebKit
     // What Document and Element share. Two wrappers of the same parsed node are equal.
     public abstract class Node : INode
     {
-        protected readonly HtmlNode node;
+        protected readonly HtmlNode mNode;
 
         protected Node(HtmlNode node)
         {
-            this.node = node;
+            mNode = node;
         }
 
-        public override bool Equals(object obj) => obj is Node other && other.node == node;
-        public override int GetHashCode() => node.GetHashCode();
+        public override bool Equals(object obj) => obj is Node other && other.mNode == mNode;
+        public override int GetHashCode() => mNode.GetHashCode();
 
         public virtual IDocument Owner => throw Dom.Unsupported();
 
@@ -113,15 +113,15 @@ namespace Mono.WebKit
 
     public sealed class Document : Node, IDocument
     {
-        private readonly string url;
+        private readonly string mUrl;
 
         // Mono's HtmlElement.InvokeMember(name) runs element.Owner.InvokeScript("eval ('name()');"),
         // which names no element, so Element.Owner notes here the element that asked.
-        internal Element ScriptTarget;
+        internal Element mScriptTarget;
 
         public Document(string html, string url) : base(Parse(html))
         {
-            this.url = url;
+            mUrl = url;
         }
 
         private static HtmlNode Parse(string html)
@@ -133,21 +133,21 @@ namespace Mono.WebKit
 
         public IElement GetElementById(string id)
         {
-            HtmlNode found = Dom.ElementsUnder(node, "*").FirstOrDefault(n => Dom.Attr(n, "id") == id);
+            HtmlNode found = Dom.ElementsUnder(mNode, "*").FirstOrDefault(n => Dom.Attr(n, "id") == id);
             return found == null ? null : new Element(found, this);
         }
 
-        public IElementCollection GetElementsByTagName(string id) => new ElementList(Dom.ElementsUnder(node, id), this);
+        public IElementCollection GetElementsByTagName(string id) => new ElementList(Dom.ElementsUnder(mNode, id), this);
 
         // The html element, or the whole parse where the markup has none.
-        public IElement DocumentElement => new Element(node.Element("html") ?? node, this);
+        public IElement DocumentElement => new Element(mNode.Element("html") ?? mNode, this);
 
-        public string Url => url;
+        public string Url => mUrl;
 
         public string InvokeScript(string script)
         {
-            Element target = ScriptTarget;
-            ScriptTarget = null;
+            Element target = mScriptTarget;
+            mScriptTarget = null;
             if (target == null || script != "eval ('click()');")
                 throw Dom.Unsupported();
             target.PerformClick();
@@ -184,28 +184,28 @@ namespace Mono.WebKit
 
     public sealed class Element : Node, IElement
     {
-        private readonly Document document;
+        private readonly Document mDocument;
 
         public Element(HtmlNode node, Document document) : base(node)
         {
-            this.document = document;
+            mDocument = document;
         }
 
-        private string Tag => node.Name;    // HtmlAgilityPack gives tag names in lower case
-        private string InputType => Dom.Attr(node, "type").ToLowerInvariant();
-        private bool IsChecked => node.Attributes["checked"] != null;
-        private List<HtmlNode> Options => Dom.ElementsUnder(node, "option").ToList();
+        private string Tag => mNode.Name;    // HtmlAgilityPack gives tag names in lower case
+        private string InputType => Dom.Attr(mNode, "type").ToLowerInvariant();
+        private bool IsChecked => mNode.Attributes["checked"] != null;
+        private List<HtmlNode> Options => Dom.ElementsUnder(mNode, "option").ToList();
 
         public override IDocument Owner
         {
             get
             {
-                document.ScriptTarget = this;
-                return document;
+                mDocument.mScriptTarget = this;
+                return mDocument;
             }
         }
 
-        public bool HasAttribute(string name) => node.Attributes[name.ToLowerInvariant()] != null;
+        public bool HasAttribute(string name) => mNode.Attributes[name.ToLowerInvariant()] != null;
 
         public string GetAttribute(string name)
         {
@@ -216,12 +216,12 @@ namespace Mono.WebKit
                 return selected == null ? "" : OptionValue(selected);
             }
             if (name == "value" && Tag == "option")
-                return OptionValue(node);
+                return OptionValue(mNode);
             if (name == "value" && Tag == "textarea")
-                return Dom.Text(node);
+                return Dom.Text(mNode);
             if (name == "checked" && Tag == "input")
                 return IsChecked ? "True" : "False";
-            return Dom.Attr(node, name);
+            return Dom.Attr(mNode, name);
         }
 
         public void SetAttribute(string name, string value)
@@ -235,25 +235,25 @@ namespace Mono.WebKit
             else if (name == "checked" && Tag == "input")
                 SetChecked(!(value == "" || value == "0" || value.Equals("false", StringComparison.OrdinalIgnoreCase)));
             else
-                Dom.SetAttr(node, name, value);
+                Dom.SetAttr(mNode, name, value);
         }
 
         public string InnerText
         {
-            get => Tag == "input" ? Dom.Attr(node, "value") : Dom.Text(node);
+            get => Tag == "input" ? Dom.Attr(mNode, "value") : Dom.Text(mNode);
             set
             {
                 if (Tag == "input")
-                    Dom.SetAttr(node, "value", value ?? "");
+                    Dom.SetAttr(mNode, "value", value ?? "");
                 else
                     SetText(value ?? "");
             }
         }
 
-        public IElementCollection GetElementsByTagName(string id) => new ElementList(Dom.ElementsUnder(node, id), document);
-        public IElementCollection All => new ElementList(Dom.ElementsUnder(node, "*"), document);
+        public IElementCollection GetElementsByTagName(string id) => new ElementList(Dom.ElementsUnder(mNode, id), mDocument);
+        public IElementCollection All => new ElementList(Dom.ElementsUnder(mNode, "*"), mDocument);
 
-        public string OuterHTML { get => node.OuterHtml; set => throw Dom.Unsupported(); }
+        public string OuterHTML { get => mNode.OuterHtml; set => throw Dom.Unsupported(); }
 
         internal void PerformClick()
         {
@@ -283,24 +283,24 @@ namespace Mono.WebKit
         {
             if (!on)
             {
-                node.Attributes.Remove("checked");
+                mNode.Attributes.Remove("checked");
                 return;
             }
-            string name = Dom.Attr(node, "name");
+            string name = Dom.Attr(mNode, "name");
             if (InputType == "radio" && name != "")
             {
-                HtmlNode scope = node.Ancestors("form").FirstOrDefault() ?? node.OwnerDocument.DocumentNode;
+                HtmlNode scope = mNode.Ancestors("form").FirstOrDefault() ?? mNode.OwnerDocument.DocumentNode;
                 foreach (HtmlNode radio in Dom.ElementsUnder(scope, "input"))
                     if (Dom.Attr(radio, "type").ToLowerInvariant() == "radio" && Dom.Attr(radio, "name") == name)
                         radio.Attributes.Remove("checked");
             }
-            node.SetAttributeValue("checked", "checked");
+            mNode.SetAttributeValue("checked", "checked");
         }
 
         private void SetText(string text)
         {
-            node.RemoveAllChildren();
-            node.AppendChild(node.OwnerDocument.CreateTextNode(WebUtility.HtmlEncode(text)));
+            mNode.RemoveAllChildren();
+            mNode.AppendChild(mNode.OwnerDocument.CreateTextNode(WebUtility.HtmlEncode(text)));
         }
 
         public IElement AppendChild(IElement child) => throw Dom.Unsupported();
