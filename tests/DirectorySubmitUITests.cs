@@ -74,7 +74,12 @@ namespace Tests
 
         public SLList List
         {
-            get { return TestFolders.Field<SLList>(TestFolders.Field<DirectoryListControl>(UI, "directoryListControl"), "DirectoryListView"); }
+            get { return ListOf(UI); }
+        }
+
+        public static SLList ListOf(DirectorySubmitUI Submitter)
+        {
+            return TestFolders.Field<SLList>(TestFolders.Field<DirectoryListControl>(Submitter, "directoryListControl"), "DirectoryListView");
         }
 
         public CSiteData Saved()
@@ -199,8 +204,7 @@ namespace Tests
                 DirectorySubmitUI Restarted = new DirectorySubmitUI();
                 Restarted.LoadDeletedDirs(S.Folder);
                 Restarted.Pages = new CDirectoryInfoLoader(S.Folder, Path.Combine(S.Folder, "none")).Pages;
-                SLList List = TestFolders.Field<SLList>(TestFolders.Field<DirectoryListControl>(Restarted, "directoryListControl"), "DirectoryListView");
-                Assert.Equal(new[] { S.URLs[1] }, List.Items.Cast<GLItem>().Select(i => i.SubItems[2].Text));
+                Assert.Equal(new[] { S.URLs[1] }, Submitter.ListOf(Restarted).Items.Cast<GLItem>().Select(i => i.SubItems[2].Text));
             }
         }
     }
