@@ -148,6 +148,22 @@ namespace Tests
         }
 
         [Fact]
+        public void CategoryPickedOnThePageIsAddedWhenTheSelectIsClicked()
+        {
+            using (Submitter S = new Submitter(Submitter.FormPage("")))
+            {
+                S.AndWait(S.UI.LoadNext);
+                S.Element("cat").SetAttribute("value", "4");
+
+                S.Element("cat").InvokeMember("click");
+
+                TextBox Editor = TestFolders.Field<TextBox>(TestFolders.Field<SiteDataControl>(S.UI, "siteDataControl"), "textBoxCategories");
+                Assert.Equal(new[] { "arts|music", "science" }, Editor.Lines);
+                Assert.Equal(S.URLs[0], S.Browser.Url.AbsoluteUri);
+            }
+        }
+
+        [Fact]
         public void AutoNextLoadsTheNextDirectoryAfterAConfirmedSubmission()
         {
             using (Submitter S = new Submitter(Submitter.FormPage("Link submitted and awaiting approval"), Submitter.FormPage("")))

@@ -109,6 +109,53 @@ namespace Tests
         }
 
         [Fact]
+        public void DeleteSiteRemovesTheShownSiteOnlyWhenAnsweredYes()
+        {
+            using (PelviMexSubmitter Form = Start())
+            {
+                CSiteData First = Shown(Form);
+                Click(Form, "ribbonProjectNew_Click");
+                string Second = Shown(Form).PathName;
+                RibbonMenu Sites = TestFolders.Field<RibbonMenu>(Form, "ribbonMenuSites");
+
+                TestFolders.WhenDialogShows(Dialog => TestFolders.ClickButton(Dialog, "No"));
+                Click(Form, "ribbonProjectDelete_Click");
+                Assert.True(File.Exists(Second));
+                Assert.Equal(2, Sites.Items.Count);
+
+                TestFolders.WhenDialogShows(Dialog => TestFolders.ClickButton(Dialog, "Yes"));
+                Click(Form, "ribbonProjectDelete_Click");
+                Assert.False(File.Exists(Second));
+                Assert.Equal(First.PathName, ((CSiteData)Assert.Single(Sites.Items.Cast<RibbonButton>()).Tag).PathName);
+                Assert.Equal(First.PathName, Shown(Form).PathName);
+            }
+        }
+
+        [Fact]
+        public void ExportSubmittedListWritesTheSiteAndEachTickedDirectoryInListOrder()
+        {
+            string[] URLs = { "http://a.example/add", "http://b.example/add", "http://c.example/add" };
+            string CSV = Path.Combine(TestFolders.NewFolder(), "submitted.csv");
+            using (PelviMexSubmitter Form = Start(URLs.Select(URL => TestFolders.Page(URL, "1")).ToArray()))
+            {
+                EditURL(Form, "http://www.example.com");
+                DalnoTra.SLList List = Submitter.ListOf(TestFolders.Field<DirectorySubmitUI>(Form, "directorySubmitUI"));
+                List.Items[2].SubItems[0].Checked = true;
+                List.Items[0].SubItems[0].Checked = true;
+
+                TestFolders.WhenDialogShows(Dialog =>
+                {
+                    Dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = CSV;
+                    TestFolders.ClickButton(Dialog, "Save");
+                });
+                Click(Form, "ribbonSaveSubmittedList_Click");
+
+                Assert.Equal(new[] { "site/, Directory", "http://www.example.com, " + URLs[0], "http://www.example.com, " + URLs[2] },
+                    File.ReadAllLines(CSV));
+            }
+        }
+
+        [Fact]
         public void HelpTabShowsHelpAndTheSubmitterTabBringsTheSubmitterBack()
         {
             using (PelviMexSubmitter Form = Start())

@@ -40,6 +40,34 @@ namespace Tests
             Assert.True(Condition());
         }
 
+        /// <summary>Starts a timer that hands the next modal dialog to Answer once it shows.</summary>
+        public static void WhenDialogShows(Action<Form> Answer)
+        {
+            System.Windows.Forms.Timer Timer = new System.Windows.Forms.Timer { Interval = 50 };
+            Timer.Tick += delegate
+            {
+                Form Dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (Dialog != null)
+                {
+                    Timer.Dispose();
+                    Answer(Dialog);
+                }
+            };
+            Timer.Start();
+        }
+
+        /// <summary>Clicks the button of the dialog that shows this text (without its mnemonic).</summary>
+        public static void ClickButton(Control Dialog, string Text)
+        {
+            foreach (Control Child in Dialog.Controls)
+            {
+                if (Child is Button && Child.Text.Replace("&", "") == Text)
+                    ((Button)Child).PerformClick();
+                else
+                    ClickButton(Child, Text);
+            }
+        }
+
         public static object Call(object Owner, string Name, params object[] Arguments)
         {
             return Owner.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Owner, Arguments);

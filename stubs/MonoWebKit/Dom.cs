@@ -13,8 +13,8 @@
 //     same form).
 //   InnerText of an INPUT is its value; of anything else its text, and setting it replaces the
 //     content with that text.
-//   A click checks a radio button, toggles a check box, and does nothing else (no script runs and
-//     no form is submitted).
+//   A click checks a radio button, toggles a check box, then raises the element's Click handlers,
+//     and does nothing else (no script runs and no form is submitted).
 // Members that nothing here calls throw NotSupportedException.
 using System;
 using System.Collections.Generic;
@@ -95,8 +95,8 @@ namespace Mono.WebKit
         public string Value { get => throw Dom.Unsupported(); set => throw Dom.Unsupported(); }
         public IntPtr AccessibleObject => throw Dom.Unsupported();
 
-        // No events are raised, so handlers are refused rather than kept unheard.
-        public event NodeEventHandler Click { add => throw Dom.Unsupported(); remove => throw Dom.Unsupported(); }
+        // Only an element's Click is raised (see Element); other handlers are refused rather than kept unheard.
+        public virtual event NodeEventHandler Click { add => throw Dom.Unsupported(); remove => throw Dom.Unsupported(); }
         public event NodeEventHandler DoubleClick { add => throw Dom.Unsupported(); remove => throw Dom.Unsupported(); }
         public event NodeEventHandler KeyDown { add => throw Dom.Unsupported(); remove => throw Dom.Unsupported(); }
         public event NodeEventHandler KeyPress { add => throw Dom.Unsupported(); remove => throw Dom.Unsupported(); }
@@ -118,6 +118,9 @@ namespace Mono.WebKit
         // Mono's HtmlElement.InvokeMember(name) runs element.Owner.InvokeScript("eval ('name()');"),
         // which names no element, so Element.Owner notes here the element that asked.
         internal Element mScriptTarget;
+
+        // Each lookup makes a new Element, so Click handlers are kept here by parsed node.
+        internal readonly Dictionary<HtmlNode, NodeEventHandler> mClickHandlers = new Dictionary<HtmlNode, NodeEventHandler>();
 
         public Document(string html, string url) : base(Parse(html))
         {
@@ -255,12 +258,21 @@ namespace Mono.WebKit
 
         public string OuterHTML { get => mNode.OuterHtml; set => throw Dom.Unsupported(); }
 
+        public override event NodeEventHandler Click
+        {
+            add => mDocument.mClickHandlers[mNode] = ClickHandlers + value;
+            remove => mDocument.mClickHandlers[mNode] = ClickHandlers - value;
+        }
+
+        private NodeEventHandler ClickHandlers => mDocument.mClickHandlers.TryGetValue(mNode, out NodeEventHandler handlers) ? handlers : null;
+
         internal void PerformClick()
         {
             if (Tag == "input" && InputType == "radio")
                 SetChecked(true);
             else if (Tag == "input" && InputType == "checkbox")
                 SetChecked(!IsChecked);
+            ClickHandlers?.Invoke(this, new NodeEventArgs(this));
         }
 
         private static string OptionValue(HtmlNode option)

@@ -401,6 +401,7 @@ namespace WebBrowserApp
 		private void FillForm_CategoryElement(HtmlElement Element)
 		{
 			this.mElement = Element;
+			Element.Click += new HtmlElementEventHandler(this.Element_Click);
 		}
 		
 		private void GrabCategorySelection()
