@@ -102,7 +102,7 @@ namespace Tests
     public class FilesInCreationDateOrderTests
     {
         [Fact]
-        public void ListsFilesOldestFirstAndNullForMissingFolder()
+        public void ListsFilesOldestFirstFilesOfTheSameTimeTooAndNullForMissingFolder()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -121,6 +121,13 @@ namespace Tests
                 var files = CFilesInCreationDateOrder.GetFilesInDirectory(dir, "*.txt");
                 Assert.Equal(new[] { older, newer }, files.Values.Select(f => f.PathName));
                 Assert.Null(CFilesInCreationDateOrder.GetFilesInDirectory(Path.Combine(dir, "missing"), "*.txt"));
+
+                string sameTime = Path.Combine(dir, "c.txt");
+                File.WriteAllText(sameTime, "");
+                File.SetLastWriteTime(sameTime, new DateTime(2020, 1, 1));
+                files = CFilesInCreationDateOrder.GetFilesInDirectory(dir, "*.txt");
+                Assert.Equal(older, files.Values[0].PathName);
+                Assert.Equal(new[] { newer, sameTime }, files.Values.Skip(1).Select(f => f.PathName).OrderBy(p => p));
             }
             finally { Directory.Delete(dir, true); }
         }

@@ -178,6 +178,33 @@ namespace Tests
         }
 
         [Fact]
+        public void AConfirmedSubmissionIsASuccessWithoutAutoNextButStaysOnThePage()
+        {
+            using (Submitter S = new Submitter(Submitter.FormPage("Link submitted and awaiting approval"), Submitter.FormPage("")))
+            {
+                S.AndWait(S.UI.LoadNext);
+
+                Assert.True(S.UI.LastLoadSuccess);
+                Assert.Equal(S.URLs[0], S.Browser.Url.AbsoluteUri);
+            }
+        }
+
+        [Fact]
+        public void CategoryInAnOptionGroupIsChosenByThePathUnderTheGroupLabel()
+        {
+            using (Submitter S = new Submitter("<html><body><form><select id='cat' name='cat'><optgroup label='Music'>" +
+                "<option value='5'>Rock</option><option value='6'>Jazz</option></optgroup></select></form></body></html>"))
+            {
+                S.Site.Categories.Add(new ArrayList { "music", "jazz" });
+                S.UI.Load(S.Site, true);
+
+                S.AndWait(S.UI.LoadNext);
+
+                Assert.Equal("6", S.Value("cat"));
+            }
+        }
+
+        [Fact]
         public void BackAndForwardMoveThroughTheBrowserHistory()
         {
             using (Submitter S = new Submitter(Submitter.FormPage(""), Submitter.FormPage("")))
@@ -221,6 +248,8 @@ namespace Tests
                 Restarted.LoadDeletedDirs(S.Folder);
                 Restarted.Pages = new CDirectoryInfoLoader(S.Folder, Path.Combine(S.Folder, "none")).Pages;
                 Assert.Equal(new[] { S.URLs[1] }, Submitter.ListOf(Restarted).Items.Cast<GLItem>().Select(i => i.SubItems[2].Text));
+                Submitter.ListOf(Restarted).Items[0].SubItems[0].Checked = true;
+                Assert.True(Restarted.SiteDataEdited);
             }
         }
     }

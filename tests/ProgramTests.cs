@@ -66,6 +66,25 @@ namespace Tests
         }
 
         [Fact]
+        public void StartWhereThePlaceholderCannotBeSavedSaysSoAndStillShowsIt()
+        {
+            if (Directory.Exists(DataPath))
+                Directory.Delete(DataPath, true);
+            // A folder under the placeholder's file name makes its save fail.
+            string Blocked = Path.Combine(DataPath, "data" + DateTime.Today.Day + DateTime.Today.Month + DateTime.Today.Year + ".site");
+            Directory.CreateDirectory(Blocked);
+            bool Told = false;
+            TestFolders.WhenDialogShows(Dialog => { Told = true; TestFolders.ClickButton(Dialog, "OK"); });
+
+            using (PelviMexSubmitter Form = new PelviMexSubmitter())
+            {
+                Assert.True(Told);
+                Assert.Equal(Blocked, Shown(Form).PathName);
+                Assert.Single(TestFolders.Field<RibbonMenu>(Form, "ribbonMenuSites").Items);
+            }
+        }
+
+        [Fact]
         public void NewSavesTheEditedSiteThenSwitchingBackShowsItAndMakesItTheLastSite()
         {
             using (PelviMexSubmitter Form = Start())

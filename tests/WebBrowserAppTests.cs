@@ -149,6 +149,21 @@ namespace Tests
             Assert.Equal(new[] { Site.URL, Site.Name, Site.Email, Site.Reciprocal, Site.Keywords },
                 new[] { Loaded.URL, Loaded.Name, Loaded.Email, Loaded.Reciprocal, Loaded.Keywords });
             Assert.False(Loaded.UseDescriptionForMeta);
+
+            Loaded.ReadFromData(CSimpleXmlElement.OpenDocument(PathName));
+            Assert.Equal(new[] { 2, 1, 1, 1, 1 }, new[] { Loaded.Titles.Count, Loaded.Descriptions.Count,
+                Loaded.MetaDescriptions.Count, Loaded.Categories.Count, Loaded.SubmittedDirectories.Count });
+        }
+
+        [Fact]
+        public void AddCategoryRefusesAPathAlreadyListedWhateverItsCase()
+        {
+            ArrayList Categories = new ArrayList { new ArrayList { "Arts", "Music" } };
+            CFieldData FieldData = new CFieldData(new CSiteData());
+
+            Assert.False(FieldData.AddCategory(new ArrayList { "Arts", "Music" }, Categories));
+            Assert.True(FieldData.AddCategory(new ArrayList { "Arts", "Music", "Jazz" }, Categories));
+            Assert.Equal(2, Categories.Count);
         }
 
         [Fact]

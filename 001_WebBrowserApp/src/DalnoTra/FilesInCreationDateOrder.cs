@@ -40,9 +40,12 @@ namespace DalnoTra
                     CFileInfo FileInfo = new CFileInfo();
                     FileInfo.PathName = FileName;
                     FileInfo.CreationDate = File.GetCreationTime(FileName);
-                    // SortedList.Add throws on a duplicate key. Two files with the same creation
-                    // time therefore make the whole call return null.
-                    FileList.Add(FileInfo.CreationDate, FileInfo);
+                    // SortedList.Add throws on a duplicate key, so a file created at the same time
+                    // as one already listed goes in one tick after it.
+                    DateTime Key = FileInfo.CreationDate;
+                    while (FileList.ContainsKey(Key))
+                        Key = Key.AddTicks(1);
+                    FileList.Add(Key, FileInfo);
                 }
                 return FileList;
             }

@@ -144,8 +144,8 @@ namespace WebBrowserApp
                 bool  success = true;
                 for (int j = 0; j < Category.Count; j++)
                 {
-                    // Only the stored entry is lowercased; CatNames[j] is compared as given.
-                    if (!((string)Category[j]).ToLower().Equals((string)CatNames[j]))
+                    // Both names are lowercased, so the match ignores case.
+                    if (!((string)Category[j]).ToLower().Equals(((string)CatNames[j]).ToLower()))
                     {
                         success = false;
                         break;

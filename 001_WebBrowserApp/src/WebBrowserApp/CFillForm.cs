@@ -209,7 +209,8 @@ namespace WebBrowserApp
                         Choices1 = new ArrayList();
                         Strings1 = new ArrayList();
                         // Each group's decoding starts with a path that holds only the cleaned
-                        // group label.
+                        // group label, one level above the group's options, so the label stays
+                        // first in every path.
                         Strings1.Add(Label);
 
                         Options1 = Group.GetElementsByTagName("OPTION");
@@ -217,7 +218,7 @@ namespace WebBrowserApp
                         Choices1 = DecodeCategoryChoice(
                             Choices1,
                             Strings1,
-                            0,
+                            -1,
                             Options1,
                             0);
                         if (Choices1 != null)

@@ -171,14 +171,18 @@ namespace WebBrowserApp
 
         /// <summary>
         /// Fills the fields from elements in the layout AddToData writes. Does nothing when
-        /// ParentElement is null. A missing scalar element becomes "". A missing container adds no
-        /// entries to its list.
+        /// ParentElement is null. A missing scalar element becomes "". Every list is emptied first,
+        /// so a missing container leaves its list empty.
         /// </summary>
         public void ReadFromData(CSimpleXmlElement ParentElement)
         {
             if (ParentElement != null)
             {
                 mTitles.Clear();
+                mDescriptions.Clear();
+                mCategories.Clear();
+                mMetaDescriptions.Clear();
+                mSubmittedDirectories.Clear();
                 CSimpleXmlElement TitlesElement = ParentElement.GetSimpleXmlElement("Titles");
                 if (TitlesElement != null)
                 {

@@ -157,6 +157,7 @@ namespace WebBrowserApp
                     GLItem item = new GLItem();
                     item.Tag = fpage;
                     DirectoryListView.Items.Add(item);
+                    item.SubItems[0].ChangedEvent += new ChangedEventHandler(DirectoryListControl_ChangedEvent);
                     item.SubItems[1].Text = fpage.PR;
                     item.SubItems[2].Text = fpage.URL;
                     // The row is already in the list when a duplicate is found, so a duplicate
@@ -173,8 +174,8 @@ namespace WebBrowserApp
                             GLItem item = new GLItem();
                             item.Tag = fpage;
                             DirectoryListView.Items.Add(item);
-                            // Only rows from FurtherURLs hook ChangedEvent, so only their checkbox
-                            // changes raise DataChanged and refresh the totals.
+                            // Every row hooks ChangedEvent, so its checkbox changes raise
+                            // DataChanged and refresh the totals.
                             item.SubItems[0].ChangedEvent += new ChangedEventHandler(DirectoryListControl_ChangedEvent);
 
                             item.SubItems[1].Text = fpage.PR;
@@ -383,6 +384,7 @@ namespace WebBrowserApp
                     }
                 }
             }
+            UpdateStats();
         }
         public CPageWithFields DirectoryPage
         {

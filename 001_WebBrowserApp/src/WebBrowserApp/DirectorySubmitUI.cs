@@ -301,8 +301,7 @@ namespace WebBrowserApp
 				}
 
 				string docText = webBrowser.DocumentText.ToLower();
-				if (this.AutoNext &&
-                    docText.Contains("link submitted and awaiting")
+				if (docText.Contains("link submitted and awaiting")
                     || docText.Contains("link submitted for review")) {
 					this.LastLoadSuccess = true;
 					mNext = true;
@@ -383,11 +382,11 @@ namespace WebBrowserApp
 
             } catch (Exception) {
 				// If the deleted list cannot be read, for example because it does not exist yet,
-				// it is written anew holding only this URL.
+				// this URL is appended to it, which creates the file when it is missing.
 				try {
                     string[] lines = new string[1];
                     lines[lines.Length - 1] = result;
-                    File.WriteAllLines(tempFile, lines);
+                    File.AppendAllLines(tempFile, lines);
                     this.directoryListControl.DeleteURL(result);
 
                 } catch (Exception ) {

@@ -504,9 +504,14 @@ namespace WebBrowserApp
             SiteData.Descriptions.Add(Properties.Resources.NEW_SITE_DESC);
 
             // Must run before LoadSiteFiles so the new file exists in mPath when the list is
-            // reread. FillSiteCombo can then find it by PathName.
+            // reread. FillSiteCombo can then find it by PathName. A site that could not be saved
+            // is listed all the same, so FillSiteCombo never finds the list empty and calls back.
             Save(SiteData);
             LoadSiteFiles();
+            if (mSites.Any(s => s.PathName == SiteData.PathName) == false)
+            {
+                mSites.Add(SiteData);
+            }
             FillSiteCombo(SiteData.PathName);
         }
 
@@ -647,6 +652,7 @@ namespace WebBrowserApp
                     MessageBox.Show(Properties.Resources.FAILED_TO_CREATE_CSV, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
+            saveFileDialog.Dispose();
         }
 
         private void ribbonButtonCloseSave61_Click(object sender, EventArgs e)
@@ -933,7 +939,8 @@ namespace WebBrowserApp
 
         /// <summary>
         /// Gives the site a file path on its first save, so every later save reuses the same file.
-        /// Any write error is swallowed, and PathName stays set even when nothing was written.
+        /// A write error is reported to the user, and PathName stays set even when nothing was
+        /// written.
         /// </summary>
         private void Save(CSiteData SiteData)
         {
@@ -941,14 +948,19 @@ namespace WebBrowserApp
             {
                 SiteData.PathName = UniqueFileName();
             }
+            bool bSaved = false;
             try
             {
                 CSimpleXmlElement XmlSiteDataParent = new CSimpleXmlElement("SITE");
                 SiteData.AddToData(XmlSiteDataParent);
-                XmlSiteDataParent.SaveTo(SiteData.PathName, true);
+                bSaved = XmlSiteDataParent.SaveTo(SiteData.PathName, true);
             }
             catch (Exception)
             { }
+            if (bSaved == false)
+            {
+                MessageBox.Show(string.Format(Properties.Resources.FAILED_TO_SAVE_SITE, SiteData.PathName), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         /// <summary>

@@ -202,6 +202,15 @@ namespace WebBrowserApp.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Failed to save the site info to &apos;{0}&apos;!!.
+        /// </summary>
+        internal static string FAILED_TO_SAVE_SITE {
+            get {
+                return ResourceManager.GetString("FAILED_TO_SAVE_SITE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap info_16 {
