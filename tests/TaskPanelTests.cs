@@ -146,5 +146,72 @@ namespace Tests
             Assert.True(TallCapsule.IsVisible(20, 1));
             Assert.True(TallCapsule.IsVisible(1, 50));
         }
+
+        /// <summary>
+        /// Hiding the title and showing it again brings back the TopPadding that was set, and the
+        /// room below it for docked children.
+        /// </summary>
+        [Fact]
+        public void TopPaddingSurvivesHidingTheTitle()
+        {
+            TitledPanel Titled = new TitledPanel();
+            Titled.TopPadding = 30;
+            Titled.ShowTitle = false;
+            Titled.ShowTitle = true;
+            Assert.Equal(30, Titled.TopPadding);
+            TitledPanel2 Titled2 = new TitledPanel2();
+            Titled2.TopPadding = 40;
+            Titled2.ShowTitle = false;
+            Assert.Equal(1, Titled2.DockPadding.Top);
+            Titled2.ShowTitle = true;
+            Assert.Equal(40, Titled2.TopPadding);
+            Assert.Equal(45, Titled2.DockPadding.Top);
+        }
+
+        [Fact]
+        public void TitledPanel2DocksChildrenBelowABandGrownToTheRadius()
+        {
+            TitledPanel2 Titled2 = new TitledPanel2();
+            Titled2.TopPadding = 30;
+            Titled2.Radius = 50;
+            Assert.Equal(50, Titled2.TopPadding);
+            Assert.Equal(55, Titled2.DockPadding.Top);
+        }
+
+        private static Bitmap Render(Control Panel)
+        {
+            Bitmap Bmp = new Bitmap(Panel.Width, Panel.Height);
+            Panel.DrawToBitmap(Bmp, new Rectangle(Point.Empty, Panel.Size));
+            return Bmp;
+        }
+
+        /// <summary>
+        /// With RoundTop false and TopPadding equal to Radius, the title band fills its square
+        /// top-left corner rather than leaving it to the white body.
+        /// </summary>
+        [Fact]
+        public void SquareTopTitleBandFillsItsCorner()
+        {
+            TitledPanel Titled = new TitledPanel();
+            Titled.TopPadding = 30;
+            TitledPanel2 Titled2 = new TitledPanel2();
+            Titled2.TopPadding = 30;
+            using (Bitmap Bmp = Render(Titled))
+                Assert.NotEqual(Color.White.ToArgb(), Bmp.GetPixel(4, 4).ToArgb());
+            using (Bitmap Bmp = Render(Titled2))
+                Assert.NotEqual(Color.White.ToArgb(), Bmp.GetPixel(2, 2).ToArgb());
+        }
+
+        [Fact]
+        public void TitledPanel2DrawsNoTitleWhileItIsHidden()
+        {
+            TitledPanel2 Titled2 = new TitledPanel2();
+            Titled2.Title = "Title";
+            Titled2.ShowTitle = false;
+            using (Bitmap Bmp = Render(Titled2))
+                for (int y = 5; y < 50; y++)
+                    for (int x = 35; x < 300; x++)
+                        Assert.Equal(Color.White.ToArgb(), Bmp.GetPixel(x, y).ToArgb());
+        }
     }
 }

@@ -304,6 +304,7 @@ namespace TaskPanelLibrary
                 GraphicsPath spath = GetRoundedRect(sRect, mRadius, RoundBottom);
                 e.Graphics.FillPath(shadow, spath);
                 spath.Dispose();
+                shadow.Dispose();
                 rect.Height -= ShadowWidth;
                 rect.Width -= ShadowWidth;
             }

@@ -69,8 +69,9 @@ namespace TaskPanelLibrary {
             set {
                 mShowTitle = value;
                 // Running the TopPadding setter again recomputes DockPadding.Top for the new title
-                // state. The getter returns BorderWidth while the title is hidden.
-                this.TopPadding = TopPadding;
+                // state. It is given mTopPadding, as the getter returns BorderWidth while the title
+                // is hidden.
+                this.TopPadding = mTopPadding;
                 this.Invalidate();
             }
         }
@@ -132,6 +133,7 @@ namespace TaskPanelLibrary {
             get { return mImage; }
             set {
                 mImage = value;
+                this.Invalidate();
             }
         }
 
@@ -259,8 +261,8 @@ namespace TaskPanelLibrary {
             SetStyle(ControlStyles.AllPaintingInWmPaint, true);
             SetStyle(ControlStyles.UserPaint, true);
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-            // Docked children start below the title area from the start.
-            this.DockPadding.Top = this.TopPadding;
+            // The TopPadding setter places docked children below the title area from the start.
+            this.TopPadding = this.TopPadding;
             // The title uses the control's font until TitleFont is set.
             mTitleFont = this.Font;
         }
@@ -375,6 +377,7 @@ namespace TaskPanelLibrary {
 
                 e.Graphics.FillPath(brush, path);
                 path.Dispose();
+                brush.Dispose();
 
                 rectangle.Height -= ShadowWidth;
                 rectangle.Width -= ShadowWidth;
@@ -402,7 +405,7 @@ namespace TaskPanelLibrary {
                       this.FillColor, this.FillToColor);
             } else {
                 linearGradientBrush = new LinearGradientBrush
-                      (new Point(rectangle.X, rectangle.Y), new Point(rectangle.Width - 1, rectangle.Y),
+                      (new Point(rectangle.X, rectangle.Y), new Point(rectangle.X + rectangle.Width - 1, rectangle.Y),
                       this.FillColor, this.FillToColor);
             }
             // The interior is always filled with square top corners. Only the bottom follows
@@ -420,21 +423,22 @@ namespace TaskPanelLibrary {
                 r.Height = this.TopPadding;
                 Region s = e.Graphics.Clip;
                 // The clip limits the title fill to a strip TopPadding high. The path below is
-                // made taller by the radius so its lower edge lies outside the clip and only the
-                // top corners show.
-                e.Graphics.Clip = new Region(r);
-                r.Height += mRadius;
+                // made taller by twice the radius so its lower edge lies outside the clip, only the
+                // top corners show, and it is never short enough to become a capsule.
+                e.Graphics.SetClip(r);
+                r.Height += 2 * mRadius;
                 GraphicsPath border = GetRoundedRect(r, mRadius, false, RoundTop);
-                // The gradient runs from y = TopPadding (r.Height - mRadius) up to y = 0, so
+                // The gradient runs from y = TopPadding (r.Height - 2 * mRadius) up to y = 0, so
                 // TitleFromColor is at the bottom of the strip and TitleToColor at the top.
                 linearGradientBrush = new LinearGradientBrush
-                   (new Point(0, r.Height - mRadius), new Point(0, 0),
+                   (new Point(0, r.Height - 2 * mRadius), new Point(0, 0),
                    this.TitleFromColor, this.TitleToColor);
                 // SetSigmaBellShape accepts focus and scale only in 0..1. The GradientFocus and
                 // GradientScale setters clamp to that range.
                 linearGradientBrush.SetSigmaBellShape(this.GradientFocus, this.GradientScale);
                 e.Graphics.FillPath(linearGradientBrush, border);
                 e.Graphics.Clip = s;
+                s.Dispose();
                 border.Dispose();
                 linearGradientBrush.Dispose();
 

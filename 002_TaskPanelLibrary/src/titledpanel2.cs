@@ -29,7 +29,8 @@ namespace TaskPanelLibrary
 			this.SetStyle( ControlStyles.UserPaint, true);
 			this.SetStyle( ControlStyles.SupportsTransparentBackColor, true );
 
-			this.DockPadding.Top = TopPadding;
+			// The TopPadding setter sets DockPadding.Top, keeping docked children below the title band.
+			TopPadding = TopPadding;
 
 			mTitleFont = this.Font;
 		}
@@ -131,7 +132,7 @@ namespace TaskPanelLibrary
 		public Image Icon
 		{
 			get{ return mImage;}		
-			set{mImage=value;}
+			set{mImage=value; this.Invalidate();}
 		}
 
 		public bool RoundBottom
@@ -172,9 +173,8 @@ namespace TaskPanelLibrary
 			{
 				mShowTitle = value;
 				// Reassigning re-runs the setter so DockPadding.Top follows the new ShowTitle
-				// value. While hidden, the getter yields BorderWidth, so the stored padding
-				// becomes at least 10 or Radius.
-				TopPadding = TopPadding ;
+				// value. The stored padding is passed, as the getter yields BorderWidth while hidden.
+				TopPadding = mTopPadding ;
 				this.Invalidate();
 			}
 		}
@@ -190,7 +190,7 @@ namespace TaskPanelLibrary
 				// Keeps the title band at least as tall as the corner radius.
 				if( mRadius > mTopPadding )
 				{
-					mTopPadding = mRadius;
+					TopPadding = mRadius;
 				}
 				this.Invalidate(); 
 			}
@@ -486,10 +486,11 @@ namespace TaskPanelLibrary
 			Rectangle titleRect = rect;
 			titleRect.Height = TopPadding;
 			Region oldRegion = e.Graphics.Clip;
-			// Clip to the title band, then double the rectangle. The square-bottomed path then
-			// extends below the clip, and only its rounded top shows.
-			e.Graphics.Clip = new Region(titleRect);
-			titleRect.Height += TopPadding;
+			// Clip to the title band, then double the rectangle and add a pixel. The square-bottomed
+			// path then extends below the clip, and only its rounded top shows. A shown title's
+			// TopPadding is at least Radius, so the path is taller than 2 * Radius, not a capsule.
+			e.Graphics.SetClip(titleRect);
+			titleRect.Height += TopPadding + 1;
 
 			GraphicsPath titlePath = GetRoundedRect(titleRect, mRadius, false, RoundTop);
 
@@ -508,6 +509,7 @@ namespace TaskPanelLibrary
 			e.Graphics.FillPath(titleBrush, titlePath);
 			// The clip is restored before the border and text are drawn over the whole panel.
 			e.Graphics.Clip = oldRegion;
+			oldRegion.Dispose();
 			titlePath.Dispose();
 			titleBrush.Dispose();
 
@@ -518,7 +520,7 @@ namespace TaskPanelLibrary
 
 			PointF p1 = new PointF(rect.X, rect.Y+mTopPadding);
 			PointF p2 = new PointF(rect.X+rect.Width-1, p1.Y);
-			e.Graphics.DrawLine (mainPen, p1, p2);
+			if( ShowTitle ) e.Graphics.DrawLine (mainPen, p1, p2);
 
 			mainPen.Dispose();
 			mPath.Dispose();
@@ -532,7 +534,7 @@ namespace TaskPanelLibrary
 			titlePoint.Y += borderSpacing;
 
 			SolidBrush txtBrush =new SolidBrush(mTitleTextColor);
-			e.Graphics.DrawString(mTitle, mTitleFont, txtBrush, titlePoint);
+			if( ShowTitle ) e.Graphics.DrawString(mTitle, mTitleFont, txtBrush, titlePoint);
 			txtBrush.Dispose();
 
 			if( mImage != null )
