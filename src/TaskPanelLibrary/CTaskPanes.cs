@@ -300,8 +300,7 @@ namespace TaskPanelLibrary
             mGreatestWidth = MinPaneWidth;
             int CtlTop = mFirstPaneYOffset;
             int CtlLeft = PaneXOffset;
-            // This local hides the control's Height property within this method.
-            int Height;
+            int PaneHeight;
 
             foreach (CTaskPane Pane in mPanes)
             {
@@ -345,10 +344,10 @@ namespace TaskPanelLibrary
                 Pane.Top = CtlTop;
                 Pane.Width = mGreatestWidth;
 
-                Height = Pane.RePositionAllActions();
-                Height += mPostActionsMargin;
-                Pane.Height = Height;
-                CtlTop += (Height + mSecondPaneYOffset);
+                PaneHeight = Pane.RePositionAllActions();
+                PaneHeight += mPostActionsMargin;
+                Pane.Height = PaneHeight;
+                CtlTop += (PaneHeight + mSecondPaneYOffset);
 
                 // SetProperties runs repeatedly, so removing the handler before adding it keeps
                 // exactly one subscription per pane.

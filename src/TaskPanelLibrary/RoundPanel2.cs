@@ -176,10 +176,10 @@ namespace TaskPanelLibrary
 
             if (radius <= 0)
             {
-                GraphicsPath mPath = new GraphicsPath();
-                mPath.AddRectangle(baseRect);
-                mPath.CloseFigure();
-                return mPath;
+                GraphicsPath rectPath = new GraphicsPath();
+                rectPath.AddRectangle(baseRect);
+                rectPath.CloseFigure();
+                return rectPath;
             }
             else if (radius >= (Math.Min(baseRect.Width, baseRect.Height) / 2.0))
             {
@@ -275,7 +275,7 @@ namespace TaskPanelLibrary
         /// Draws in back-to-front order: shadow, gradient fill, then border. Each later layer
         /// covers the earlier one.
         /// </summary>
-        private void UserControl1_Paint(object sender, PaintEventArgs e)
+        private void RoundPanel2_Paint(object sender, PaintEventArgs e)
         {
 
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -316,11 +316,11 @@ namespace TaskPanelLibrary
             e.Graphics.FillPath(grad, path);
             path.Dispose();
 
-            GraphicsPath path2 = GetRoundedRect(rect, mRadius, RoundBottom);
-            Pen pen = new Pen(BorderColor, Convert.ToSingle(mBorderWidth));
-            e.Graphics.DrawPath(pen, path2);
+            GraphicsPath borderPath = GetRoundedRect(rect, mRadius, RoundBottom);
+            Pen pen = new Pen(BorderColor, mBorderWidth);
+            e.Graphics.DrawPath(pen, borderPath);
             pen.Dispose();
-            path2.Dispose();
+            borderPath.Dispose();
 
             grad.Dispose();
         }
@@ -341,7 +341,7 @@ namespace TaskPanelLibrary
             this.DoubleBuffered = true;
             this.Name = "TitledPanel";
             this.Size = new Size(384, 346);
-            this.Paint += new PaintEventHandler(this.UserControl1_Paint);
+            this.Paint += new PaintEventHandler(this.RoundPanel2_Paint);
             this.ResumeLayout(false);
         }
 

@@ -284,41 +284,41 @@ namespace TaskPanelLibrary {
             }
             float diameter = radius * 2.0F;
             SizeF sizeF = new SizeF(diameter, diameter);
-            RectangleF rectangleF = new RectangleF(baseRect.Location, sizeF);
-            GraphicsPath graphicsPath = new GraphicsPath();
+            RectangleF arc = new RectangleF(baseRect.Location, sizeF);
+            GraphicsPath path = new GraphicsPath();
 
             // A corner that is not rounded still gets an arc, only one pixel wide, so the path
             // always has four arcs joined by straight edges and looks square at that corner.
             if (!RoundTop) {
                 diameter = 1;
                 sizeF = new SizeF(diameter, diameter);
-                rectangleF = new RectangleF(baseRect.Location, sizeF);
+                arc = new RectangleF(baseRect.Location, sizeF);
             }
-            graphicsPath.AddArc(rectangleF, 180, 90);
+            path.AddArc(arc, 180, 90);
 
-            rectangleF.X = baseRect.Right - diameter;
-            graphicsPath.AddArc(rectangleF, 270, 90);
+            arc.X = baseRect.Right - diameter;
+            path.AddArc(arc, 270, 90);
             if (!RoundTop) {
                 if (RoundBottom) {
                     diameter = radius * 2.0F;
                     sizeF = new SizeF(diameter, diameter);
-                    rectangleF = new RectangleF(baseRect.Location, sizeF);
-                    rectangleF.X = baseRect.Right - diameter;
+                    arc = new RectangleF(baseRect.Location, sizeF);
+                    arc.X = baseRect.Right - diameter;
                 }
             }
             if (!RoundBottom) {
                 diameter = 1;
                 sizeF = new SizeF(diameter, diameter);
-                rectangleF = new RectangleF(baseRect.Location, sizeF);
-                rectangleF.X = baseRect.Right - 1.0F;
+                arc = new RectangleF(baseRect.Location, sizeF);
+                arc.X = baseRect.Right - 1.0F;
             }
-            rectangleF.Y = baseRect.Bottom - diameter;
-            graphicsPath.AddArc(rectangleF, 0, 90);
-            rectangleF.X = baseRect.Left;
+            arc.Y = baseRect.Bottom - diameter;
+            path.AddArc(arc, 0, 90);
+            arc.X = baseRect.Left;
 
-            graphicsPath.AddArc(rectangleF, 90, 90);
-            graphicsPath.CloseFigure();
-            return graphicsPath;
+            path.AddArc(arc, 90, 90);
+            path.CloseFigure();
+            return path;
         }
 
         public static GraphicsPath GetCapsule(RectangleF baseRect) {
@@ -352,7 +352,7 @@ namespace TaskPanelLibrary {
             }
             return path;
         }
-        private void UserControl1_Paint(object sender, PaintEventArgs e) {
+        private void TitledPanel_Paint(object sender, PaintEventArgs e) {
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             Rectangle rectangle = this.ClientRectangle;
@@ -421,13 +421,13 @@ namespace TaskPanelLibrary {
                 r.Y += 1;
                 r.Width -= 2;
                 r.Height = this.TopPadding;
-                Region s = e.Graphics.Clip;
+                Region oldClip = e.Graphics.Clip;
                 // The clip limits the title fill to a strip TopPadding high. The path below is
                 // made taller by twice the radius so its lower edge lies outside the clip, only the
                 // top corners show, and it is never short enough to become a capsule.
                 e.Graphics.SetClip(r);
                 r.Height += 2 * mRadius;
-                GraphicsPath border = GetRoundedRect(r, mRadius, false, RoundTop);
+                GraphicsPath titlePath = GetRoundedRect(r, mRadius, false, RoundTop);
                 // The gradient runs from y = TopPadding (r.Height - 2 * mRadius) up to y = 0, so
                 // TitleFromColor is at the bottom of the strip and TitleToColor at the top.
                 linearGradientBrush = new LinearGradientBrush
@@ -436,10 +436,10 @@ namespace TaskPanelLibrary {
                 // SetSigmaBellShape accepts focus and scale only in 0..1. The GradientFocus and
                 // GradientScale setters clamp to that range.
                 linearGradientBrush.SetSigmaBellShape(this.GradientFocus, this.GradientScale);
-                e.Graphics.FillPath(linearGradientBrush, border);
-                e.Graphics.Clip = s;
-                s.Dispose();
-                border.Dispose();
+                e.Graphics.FillPath(linearGradientBrush, titlePath);
+                e.Graphics.Clip = oldClip;
+                oldClip.Dispose();
+                titlePath.Dispose();
                 linearGradientBrush.Dispose();
 
                 if (mTitle != "") {
@@ -493,7 +493,7 @@ namespace TaskPanelLibrary {
             this.Name = "TitledPanel";
             this.Size = new System.Drawing.Size(384, 346);
             this.Resize += new System.EventHandler(this.TitledPanel_Resize);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.UserControl1_Paint);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.TitledPanel_Paint);
             this.ResumeLayout(false);
         }
         #endregion

@@ -61,8 +61,8 @@ namespace TaskPanelLibrary
 			this.DoubleBuffered = true;
 			this.Name = "TitledPanel2";
 			this.Size = new System.Drawing.Size(384, 346);
-			this.Resize += new System.EventHandler(this.TitledPanel_Resize);
-			this.Paint += new System.Windows.Forms.PaintEventHandler(this.UserControl1_Paint);
+			this.Resize += new System.EventHandler(this.TitledPanel2_Resize);
+			this.Paint += new System.Windows.Forms.PaintEventHandler(this.TitledPanel2_Paint);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxTitle)).EndInit();
 			this.ResumeLayout(false);
 
@@ -338,10 +338,10 @@ namespace TaskPanelLibrary
 		{
 			if (radius <= 0)
 			{
-				GraphicsPath mPath = new GraphicsPath();
-				mPath.AddRectangle(baseRect);
-				mPath.CloseFigure();
-				return mPath;
+				GraphicsPath rectPath = new GraphicsPath();
+				rectPath.AddRectangle(baseRect);
+				rectPath.CloseFigure();
+				return rectPath;
 			}
 
 			// A radius of half the shorter side or more cannot fit four corners, so a capsule is
@@ -402,7 +402,7 @@ namespace TaskPanelLibrary
 		{
 			float diameter;
 			RectangleF arc;
-			GraphicsPath MPath = new GraphicsPath();
+			GraphicsPath path = new GraphicsPath();
 			try
 			{
 				// A wide rectangle gets semicircles at the left and right ends. A tall one gets
@@ -412,39 +412,38 @@ namespace TaskPanelLibrary
 					diameter = baseRect.Height;
 					SizeF sizeF = new SizeF(diameter, diameter);
 					arc = new RectangleF(baseRect.Location, sizeF);
-					MPath.AddArc(arc, 90, 180);
+					path.AddArc(arc, 90, 180);
 					arc.X = baseRect.Right - diameter;
-					MPath.AddArc(arc, 270, 180);
+					path.AddArc(arc, 270, 180);
 				}
 				else if (baseRect.Width < baseRect.Height)
 				{
 					diameter = baseRect.Width;
 					SizeF sizeF = new SizeF(diameter, diameter);
 					arc = new RectangleF(baseRect.Location, sizeF);
-					MPath.AddArc(arc, 180, 180);
+					path.AddArc(arc, 180, 180);
 					arc.Y = baseRect.Bottom - diameter;
-					MPath.AddArc(arc, 0, 180);
+					path.AddArc(arc, 0, 180);
 				}
 				else
 				{
-					MPath.AddEllipse(baseRect);
+					path.AddEllipse(baseRect);
 				}
 			}
 			catch (Exception)
 			{
-				MPath.AddEllipse(baseRect);
+				path.AddEllipse(baseRect);
 			}
 			finally
 			{
-				MPath.CloseFigure();
+				path.CloseFigure();
 			}
-			return MPath;
+			return path;
 		}
 
 
-		private void UserControl1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		private void TitledPanel2_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			SmoothingMode oldsmooting = e.Graphics.SmoothingMode ;
 			e.Graphics.SmoothingMode  = SmoothingMode.AntiAlias ;
 			e.Graphics.FillRectangle(Brushes.Transparent, ClientRectangle);	
 			Rectangle rect = this.ClientRectangle ; 
@@ -470,10 +469,10 @@ namespace TaskPanelLibrary
 				mainBrush = new LinearGradientBrush( new Point(rect.X, rect.Y),new  Point(rect.Width-1, rect.Y), FillColor, FillToColor);
 			}
 
-			GraphicsPath mPath = GetRoundedRect(rect, mRadius, RoundBottom, RoundTop);
-			e.Graphics.FillPath(mainBrush, mPath);
+			GraphicsPath bodyPath = GetRoundedRect(rect, mRadius, RoundBottom, RoundTop);
+			e.Graphics.FillPath(mainBrush, bodyPath);
 
-			mPath.Dispose();
+			bodyPath.Dispose();
 			mainBrush.Dispose();
 
 
@@ -514,16 +513,16 @@ namespace TaskPanelLibrary
 			titleBrush.Dispose();
 
 			// The first path was disposed above, so it is rebuilt for the border.
-			mPath = GetRoundedRect(rect, mRadius, RoundBottom, RoundTop);
-			Pen mainPen =new Pen(mBorderColor, (float)mBorderWidth);
-			e.Graphics.DrawPath (mainPen, mPath);
+			bodyPath = GetRoundedRect(rect, mRadius, RoundBottom, RoundTop);
+			Pen mainPen =new Pen(mBorderColor, mBorderWidth);
+			e.Graphics.DrawPath (mainPen, bodyPath);
 
 			PointF p1 = new PointF(rect.X, rect.Y+mTopPadding);
 			PointF p2 = new PointF(rect.X+rect.Width-1, p1.Y);
 			if( ShowTitle ) e.Graphics.DrawLine (mainPen, p1, p2);
 
 			mainPen.Dispose();
-			mPath.Dispose();
+			bodyPath.Dispose();
 			
 			SizeF titleSize = e.Graphics.MeasureString(mTitle, mTitleFont);
 			// Text starts at the radius to clear the corner arc and is centred vertically in the
@@ -550,7 +549,7 @@ namespace TaskPanelLibrary
 
 		#endregion
 
-		private void TitledPanel_Resize(object sender, System.EventArgs e)
+		private void TitledPanel2_Resize(object sender, System.EventArgs e)
 		{
 			// The shape and gradients depend on the size, so the whole control is repainted.
 			this.Invalidate();
