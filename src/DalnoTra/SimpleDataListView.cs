@@ -28,11 +28,11 @@ namespace DalnoTra
         public delegate void RowClicked(object sender, int Row, object Tag);
         public delegate void RowDoubleClicked(object sender, int Row, object Tag);
 
-        private SelectionStateHandler l = null;
-        private ObjectSelectionChangedHandler n = null;
+        private SelectionStateHandler mSelectionState = null;
+        private ObjectSelectionChangedHandler mObjectSelectionChanged = null;
 
-        private RowClicked o = null;
-        private RowDoubleClicked p = null;
+        private RowClicked mRowClicked = null;
+        private RowDoubleClicked mRowDoubleClicked = null;
 
         private IContainer components = null;
         private SLList listViewData;
@@ -138,36 +138,36 @@ namespace DalnoTra
             // Synchronized locks on this control instance, so handlers added and removed from
             // different threads do not lose each other's changes.
             [MethodImpl(MethodImplOptions.Synchronized)]
-                add { l = (SelectionStateHandler)Delegate.Combine(l, value); }
+                add { mSelectionState += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-                remove { l = (SelectionStateHandler)Delegate.Remove(l, value); }
+                remove { mSelectionState -= value; }
         }
 
         // implementing the ObjectSelectionChanged event
         public event ObjectSelectionChangedHandler ObjectSelectionChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { n = (ObjectSelectionChangedHandler)Delegate.Combine(n, value); }
+            add { mObjectSelectionChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { n = (ObjectSelectionChangedHandler)Delegate.Remove(n, value); }
+            remove { mObjectSelectionChanged -= value; }
         }
 
         // implementing the RowClicked event
         public event RowClicked RowClickedEvent
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { o = (RowClicked)Delegate.Combine(o, value); }
+            add { mRowClicked += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { o = (RowClicked)Delegate.Remove(o, value); }
+            remove { mRowClicked -= value; }
         }
 
         // implementing the RowDoubleClicked event
         public event RowDoubleClicked RowDoubleClickedEvent
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { p = (RowDoubleClicked)Delegate.Combine(p, value); }
+            add { mRowDoubleClicked += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { p = (RowDoubleClicked)Delegate.Remove(p, value); }
+            remove { mRowDoubleClicked -= value; }
         }
 
         // allows/disallows selecting more than one item...
@@ -217,17 +217,17 @@ namespace DalnoTra
                     // taken hold.
                     if (this.listViewData.IsHandleCreated && this.listViewData.SelectedIndicies.Count > 0)
                     {
-                        if (this.o != null && !BlockEvents)
+                        if (this.mRowClicked != null && !BlockEvents)
                         {
-                            o(this, value, this.listViewData.Items[value].Tag);
+                            mRowClicked(this, value, this.listViewData.Items[value].Tag);
                         }
                     }
                 }
                 else
                 {
-                    if (o != null)
+                    if (mRowClicked != null)
                     {
-                        o(this, value, null);
+                        mRowClicked(this, value, null);
                     }
                 }
             }
@@ -385,8 +385,7 @@ namespace DalnoTra
             // up by the loop index.
             for (int i = 0; i < Columns.Length; i++)
             {
-                int s = TextRenderer.MeasureText(Columns[i], this.listViewData.Font).Width + 5;
-                this.mColHeaderWidths[i] = s;
+                this.mColHeaderWidths[i] = TextRenderer.MeasureText(Columns[i], this.listViewData.Font).Width + 5;
                 this.listViewData.Columns.Add(new GLColumn(Columns[i]));
                 this.listViewData.Columns[i].SortCompareKind = SortCompareKinds[i];
                 SetWidth(i, Columns[i]);
@@ -397,12 +396,12 @@ namespace DalnoTra
         // adds columns to the list...
         public void AddColumns(string[] Columns)
         {
-            GLColumn.T_SORT_COMPARE_KIND[] s = new GLColumn.T_SORT_COMPARE_KIND[Columns.Length];
+            GLColumn.T_SORT_COMPARE_KIND[] SortCompareKinds = new GLColumn.T_SORT_COMPARE_KIND[Columns.Length];
             for (int i = 0; i < Columns.Length - 1; i++)
             {
-                s[i] = GLColumn.T_SORT_COMPARE_KIND.STRING;
+                SortCompareKinds[i] = GLColumn.T_SORT_COMPARE_KIND.STRING;
             }
-            AddColumns(Columns, s);
+            AddColumns(Columns, SortCompareKinds);
         }
 
         /// <summary>
@@ -426,16 +425,16 @@ namespace DalnoTra
 
             if (We_Should_Calculate_The_Text_Size)
             {
-                int s = TextRenderer.MeasureText(Text, this.listViewData.Font).Width + 35;
-                int t = this.mColHeaderWidths[Column];
+                int TextWidth = TextRenderer.MeasureText(Text, this.listViewData.Font).Width + 35;
+                int HeaderWidth = this.mColHeaderWidths[Column];
                 // A cell widens the column only when its width beats both the stored header width
                 // and the current column width. For example, with a header stored as 50 and a cell
                 // measured at 20 + 35 = 55, a column narrower than 55 becomes 55.
-                if (t < s)
+                if (HeaderWidth < TextWidth)
                 {
-                    if (s > this.listViewData.Columns[Column].Width)
+                    if (TextWidth > this.listViewData.Columns[Column].Width)
                     {
-                        this.listViewData.Columns[Column].Width = s;
+                        this.listViewData.Columns[Column].Width = TextWidth;
                     }
                 }
             }
@@ -522,9 +521,9 @@ namespace DalnoTra
         int mSelIndex = -1;
         private void listViewData_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
-            if (e.IsSelected && o != null)
+            if (e.IsSelected && mRowClicked != null)
             {
-                o(this, (int)this.listViewData.SelectedIndicies[0], ((GLItem)this.listViewData.SelectedItems[0]).Tag);
+                mRowClicked(this, (int)this.listViewData.SelectedIndicies[0], ((GLItem)this.listViewData.SelectedItems[0]).Tag);
             }
         }
         // changed the selected index...
@@ -533,17 +532,17 @@ namespace DalnoTra
             // mSelIndex is recorded only while a RowClicked handler is attached, and
             // listViewData_DoubleClick reads it, so without such a handler no double click is
             // reported.
-            if (o != null)
+            if (mRowClicked != null)
             {
                 // An ItemIndex of -1 means nothing is selected.
                 if (e.ItemIndex == -1)
                 {
-                    o(this, -1, null);
+                    mRowClicked(this, -1, null);
                     mSelIndex = -1;
                 }
                 else
                 {
-                    o(this, e.ItemIndex, this.listViewData.Items[e.ItemIndex].Tag);
+                    mRowClicked(this, e.ItemIndex, this.listViewData.Items[e.ItemIndex].Tag);
                     mSelIndex = e.ItemIndex;
                 }
             }
@@ -551,11 +550,11 @@ namespace DalnoTra
 
         private void listViewData_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            if (p != null && !BlockEvents)
+            if (mRowDoubleClicked != null && !BlockEvents)
             {
                 if (this.listViewData.SelectedIndicies.Count > 0)
                 {
-                    p(this, (int)this.listViewData.SelectedIndicies[0], ((GLItem)this.listViewData.SelectedItems[0]).Tag);
+                    mRowDoubleClicked(this, (int)this.listViewData.SelectedIndicies[0], ((GLItem)this.listViewData.SelectedItems[0]).Tag);
                 }
             }
         }
@@ -579,11 +578,11 @@ namespace DalnoTra
         {
             // Uses the index recorded by listViewData_SelectedIndexChanged rather than reading the
             // current selection.
-            if (p != null && mSelIndex != -1 && !BlockEvents)
+            if (mRowDoubleClicked != null && mSelIndex != -1 && !BlockEvents)
             {
                 if (this.listViewData.Items.Count > 0)
                 {
-                    p(this, mSelIndex, this.listViewData.Items[mSelIndex].Tag);
+                    mRowDoubleClicked(this, mSelIndex, this.listViewData.Items[mSelIndex].Tag);
                 }
             }
         }
@@ -599,19 +598,19 @@ namespace DalnoTra
             // goes from 0 or 1 to more, so going from 2 to 3 sends nothing.
             if (theCount != this.mSelectedCount)
             {
-                if (l != null)
+                if (mSelectionState != null)
                 {
                     if (theCount == 0)
                     {
-                        l(T_SELECTION_STATE.NO_SELECTED_ITEMS);
+                        mSelectionState(T_SELECTION_STATE.NO_SELECTED_ITEMS);
                     }
                     else if (theCount == 1)
                     {
-                        l(T_SELECTION_STATE.ONE_SELECTED_ITEM);
+                        mSelectionState(T_SELECTION_STATE.ONE_SELECTED_ITEM);
                     }
                     else if (theCount > 1 && this.mSelectedCount <= 1)
                     {
-                        l(T_SELECTION_STATE.MANY_SELECTED_ITEMS);
+                        mSelectionState(T_SELECTION_STATE.MANY_SELECTED_ITEMS);
                     }
                 }
                 // Stored even when nobody is listening, so a later subscriber hears only about the
@@ -622,13 +621,13 @@ namespace DalnoTra
 
         private void listViewData_ItemChangedEvent(object source, ChangedEventArgs e)
         {
-            if (n != null && e.Item != null)
+            if (mObjectSelectionChanged != null && e.Item != null)
             {
                 // Only selection changes go to ObjectSelectionChanged, but every kind of change
                 // recomputes the selection state below.
                 if (e.ChangedType == ChangedTypes.Selected)
                 {
-                    n(e.Item.Tag, e.Item.Selected);
+                    mObjectSelectionChanged(e.Item.Tag, e.Item.Selected);
                 }
             }
             UpdateSelectedState();
