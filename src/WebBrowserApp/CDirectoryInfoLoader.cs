@@ -37,23 +37,23 @@ namespace WebBrowserApp
             // the next one.
             if (Files != null)
             {
-                CPagesWithFields    NewPage;
+                CPagesWithFields    FilePages;
                 CSimpleXmlElement   XMLElement;
 
                 foreach (CFileInfo entry in Files.Values)
                 {
                     try
                     {
-                        NewPage = new CPagesWithFields();
+                        FilePages = new CPagesWithFields();
                         XMLElement = CSimpleXmlElement.OpenDocument(entry.PathName);
                         if (XMLElement != null)
                         {
                             // A file that throws while opening or parsing is skipped and adds none
                             // of its pages.
-                            NewPage.ReadFromData(XMLElement);
-                            foreach (CPageWithFields entry1 in NewPage.Pages)
+                            FilePages.ReadFromData(XMLElement);
+                            foreach (CPageWithFields Page in FilePages.Pages)
                             {
-                                mDirectoryPages.Pages.Add(entry1);
+                                mDirectoryPages.Pages.Add(Page);
                             }
                         }
                     }
@@ -66,21 +66,21 @@ namespace WebBrowserApp
             // DataPath pages always come after the DirectoryPath pages in Pages.
             if (Files != null)
             {
-                CPagesWithFields NewPage;
+                CPagesWithFields FilePages;
                 CSimpleXmlElement XMLElement;
 
                 foreach (CFileInfo entry in Files.Values)
                 {
                     try
                     {
-                        NewPage = new CPagesWithFields();
+                        FilePages = new CPagesWithFields();
                         XMLElement = CSimpleXmlElement.OpenDocument(entry.PathName);
                         if (XMLElement != null)
                         {
-                            NewPage.ReadFromData(XMLElement);
-                            foreach (CPageWithFields entry1 in NewPage.Pages)
+                            FilePages.ReadFromData(XMLElement);
+                            foreach (CPageWithFields Page in FilePages.Pages)
                             {
-                                mDirectoryPages.Pages.Add(entry1);
+                                mDirectoryPages.Pages.Add(Page);
                             }
                         }
                     }

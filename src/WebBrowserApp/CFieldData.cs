@@ -109,10 +109,10 @@ namespace WebBrowserApp
                 return MetaDescription;
 
             if (Name == "KEYWORDS")
-                return (string) mSiteData.Keywords;
+                return mSiteData.Keywords;
 
             if (Name == "NAME")
-                return (string) mSiteData.Name;
+                return mSiteData.Name;
 
             if (Name == "EMAIL")
                 return mSiteData.Email;
@@ -165,7 +165,7 @@ namespace WebBrowserApp
                 if (((ArrayList)Categories[i]).Count < NumCatExpected)
                 {
                     // Stores its own copy, so later edits to CatNames do not reach Categories.
-                    Categories.Insert(i, (ArrayList)Newcategory.Clone());
+                    Categories.Insert(i, Newcategory.Clone());
                     added = true;
                     break;
                 }
@@ -173,7 +173,7 @@ namespace WebBrowserApp
             // if until here didn't add, then means no more category have less than NumCatExpected
             // then just add on the end
             if (!added)
-                Categories.Add((ArrayList)Newcategory.Clone());
+                Categories.Add(Newcategory.Clone());
 
             return true;
         }

@@ -16,12 +16,12 @@ namespace WebBrowserApp
         public  event CategoryElementHandler CategoryElement
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { d += value; }
+            add { mCategoryElement += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { d -= value; }
+            remove { mCategoryElement -= value; }
         }
 
-        private CategoryElementHandler d;
+        private CategoryElementHandler mCategoryElement;
 
         /// <summary>
         /// Walks the options recursively from Index, one call per option, so a long option list
@@ -36,45 +36,45 @@ namespace WebBrowserApp
             HtmlElementCollection   Options,
             int             Index)
         {
-            string      VALUE,OptionValue;
-            int         Dots;
+            string      Value,OptionText;
+            int         Level;
 
             if (Index >= Options.Count)
             {
                 return Choices;
             }
-            VALUE = Options[Index].GetAttribute("value");
-            OptionValue = Options[Index].InnerText;
+            Value = Options[Index].GetAttribute("value");
+            OptionText = Options[Index].InnerText;
 
-            if ( (VALUE != null) && (OptionValue != null))
+            if ( (Value != null) && (OptionText != null))
             {
-                int     Count,Count1;
+                int     Length,LengthWithoutBars;
 
-                Count = OptionValue.Length;
+                Length = OptionText.Length;
                 // The depth is the text length lost by removing the bars. For example, "||Jazz"
                 // gives 6 - 4 = 2. Underscores are stripped but not counted.
-                Count1 = OptionValue.Replace("|", "").Length;
-                Dots = Count - Count1;
-                OptionValue = OptionValue.Replace("|", "");
-                OptionValue = OptionValue.Replace("_", "");
-                OptionValue = OptionValue.Trim();
-                OptionValue = OptionValue.ToLower();
+                LengthWithoutBars = OptionText.Replace("|", "").Length;
+                Level = Length - LengthWithoutBars;
+                OptionText = OptionText.Replace("|", "");
+                OptionText = OptionText.Replace("_", "");
+                OptionText = OptionText.Trim();
+                OptionText = OptionText.ToLower();
 
                 // An option deeper than the previous one is a child, so its name is appended to
                 // the path. For example, "Arts" followed by "|Music" gives [arts, music].
-                if (Dots > LastLevel )
+                if (Level > LastLevel )
                 {
-                    Strings.Add(OptionValue);
-                    Choices.Add( new CComboChoice( (ArrayList) Strings.Clone(), VALUE ));
+                    Strings.Add(OptionText);
+                    Choices.Add( new CComboChoice( (ArrayList) Strings.Clone(), Value ));
                 }
                 else
                 {
                     int     cut;
 
                     // At the same depth or shallower, the path is cut back to the parent first.
-                    // For example, with LastLevel 2, Dots 1 and path [a, b, c], cut is 2, leaving
+                    // For example, with LastLevel 2, Level 1 and path [a, b, c], cut is 2, leaving
                     // [a], and the new option then makes [a, x].
-                    cut = LastLevel - Dots + 1;
+                    cut = LastLevel - Level + 1;
                     // When the path is shorter than cut, nothing is removed and the option is
                     // appended to what remains. This is what happens for the first option of a
                     // plain list.
@@ -82,13 +82,13 @@ namespace WebBrowserApp
                     {
                         Strings.RemoveRange(Strings.Count - cut, cut);
                     }
-                    Strings.Add(OptionValue);
-                    Choices.Add( new CComboChoice( (ArrayList) Strings.Clone(), VALUE ));
+                    Strings.Add(OptionText);
+                    Choices.Add( new CComboChoice( (ArrayList) Strings.Clone(), Value ));
                 }
                 return DecodeCategoryChoice(
                     Choices,
                     Strings,
-                    Dots,
+                    Level,
                     Options,
                     Index+1);
             }
@@ -169,9 +169,9 @@ namespace WebBrowserApp
                 return mChoices;
             }
 
-            if (d != null)
+            if (mCategoryElement != null)
             {
-                d.Invoke( ComboBox );
+                mCategoryElement.Invoke( ComboBox );
             }
            
             OptionGroups = ComboBox.GetElementsByTagName("OPTGROUP");
@@ -192,8 +192,8 @@ namespace WebBrowserApp
             else
             {
                 string  Label;
-                ArrayList Choices1,Strings1;
-                HtmlElementCollection Options1;
+                ArrayList GroupChoices,GroupStrings;
+                HtmlElementCollection GroupOptions;
 
                 foreach (HtmlElement Group in OptionGroups)
                 {
@@ -206,24 +206,24 @@ namespace WebBrowserApp
                         Label = Label.Trim();
 
  
-                        Choices1 = new ArrayList();
-                        Strings1 = new ArrayList();
+                        GroupChoices = new ArrayList();
+                        GroupStrings = new ArrayList();
                         // Each group's decoding starts with a path that holds only the cleaned
                         // group label, one level above the group's options, so the label stays
                         // first in every path.
-                        Strings1.Add(Label);
+                        GroupStrings.Add(Label);
 
-                        Options1 = Group.GetElementsByTagName("OPTION");
+                        GroupOptions = Group.GetElementsByTagName("OPTION");
 
-                        Choices1 = DecodeCategoryChoice(
-                            Choices1,
-                            Strings1,
+                        GroupChoices = DecodeCategoryChoice(
+                            GroupChoices,
+                            GroupStrings,
                             -1,
-                            Options1,
+                            GroupOptions,
                             0);
-                        if (Choices1 != null)
+                        if (GroupChoices != null)
                         {
-                            mChoices.AddRange(Choices1);
+                            mChoices.AddRange(GroupChoices);
                         }
                     }
                 }
@@ -248,30 +248,30 @@ namespace WebBrowserApp
         {
             if (( Choices != null) && (Mapping != null))
             {
-                ArrayList   ChoiceType;
+                ArrayList   ChosenCategories;
                 
-                ChoiceType = mDataValues.CategoryChoiceForName(Mapping.DataFieldName);
-                if (ChoiceType != null)
+                ChosenCategories = mDataValues.CategoryChoiceForName(Mapping.DataFieldName);
+                if (ChosenCategories != null)
                 {
                     bool found = false;
                     CComboChoice BestMatch = null;
 
                     foreach (CComboChoice Choice in Choices)
                     {
-                        foreach( ArrayList str in ChoiceType)
+                        foreach( ArrayList ChosenCategory in ChosenCategories)
                         {
                             // This is reset for each candidate, so a match on one path cannot
                             // carry over to the next.
                             found = false;
 
                             // An empty candidate path never matches anything.
-                            if ((str.Count > 0) && (str.Count == Choice.Names.Count))
+                            if ((ChosenCategory.Count > 0) && (ChosenCategory.Count == Choice.Names.Count))
                             {
                                 found = true;
 
-                                for (int i = 0; i  < str.Count; i ++)
+                                for (int i = 0; i  < ChosenCategory.Count; i ++)
                                 {
-                                    if ( !((string) Choice.Names[i]).ToLower().Equals( ((string) str[i]).ToLower()) )
+                                    if ( !((string) Choice.Names[i]).ToLower().Equals( ((string) ChosenCategory[i]).ToLower()) )
                                     {
                                         found = false;
                                         break;
@@ -356,14 +356,14 @@ namespace WebBrowserApp
                                         try
                                         {
 
-                                            HtmlElement body;
-                                            body = HTMLElementCollection[i];
+                                            HtmlElement Element;
+                                            Element = HTMLElementCollection[i];
                                             string value;
 
                                             value = mDataValues.ValueForName(fm.DataFieldName);
                                             if (value != null)
                                             {
-                                                body.InnerText = value;
+                                                Element.InnerText = value;
                                             }
                                         }
                                         catch (Exception) { }

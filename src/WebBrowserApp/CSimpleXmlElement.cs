@@ -148,15 +148,15 @@ namespace WebBrowserApp
             // XPath positions start at 1, while Index starts at 0. For example, "Item" with Index
             // 2 becomes "Item[3]".
             string path = Path + "[" + (Index + 1).ToString() + "]";
-            System.Xml.XmlNodeList Child = this.mNode.SelectNodes(path);
+            System.Xml.XmlNodeList Children = this.mNode.SelectNodes(path);
 
-            if (Child == null || Child.Count == 0)
+            if (Children == null || Children.Count == 0)
             {
                 return null;
             }
             else
             {
-                return new CSimpleXmlElement(this.mDocument, Child[0]);
+                return new CSimpleXmlElement(this.mDocument, Children[0]);
             }
         }
 

@@ -186,9 +186,8 @@ namespace WebBrowserApp
                 CSimpleXmlElement TitlesElement = ParentElement.GetSimpleXmlElement("Titles");
                 if (TitlesElement != null)
                 {
-                    // i holds the count and j the index. Values are trimmed, so whitespace around
-                    // each title in the file is dropped.
-                    for (int i = TitlesElement.NumberOfElements("Title"), j = 0; j < i; j++)
+                    // Values are trimmed, so whitespace around each title in the file is dropped.
+                    for (int Count = TitlesElement.NumberOfElements("Title"), j = 0; j < Count; j++)
                     {
                         String Title = TitlesElement.GetElement("Title", j).Trim();
                         mTitles.Add(Title);
@@ -198,7 +197,7 @@ namespace WebBrowserApp
                 CSimpleXmlElement DescriptionsElement = ParentElement.GetSimpleXmlElement("Descriptions");
                 if (DescriptionsElement != null)
                 {
-                    for (int i = DescriptionsElement.NumberOfElements("Description"), j = 0; j < i; j++)
+                    for (int Count = DescriptionsElement.NumberOfElements("Description"), j = 0; j < Count; j++)
                     {
                         String Description = DescriptionsElement.GetElement("Description", j).Trim();
                         mDescriptions.Add(Description);
@@ -216,13 +215,13 @@ namespace WebBrowserApp
                     // The outer loop counts the entries directly under CategorySet, and the inner
                     // loop reads the values inside each one. An entry element that cannot be
                     // fetched still adds an empty list, so later entries keep their positions.
-                    for (int i = CategorySetElement.NumberOfElements("Category"), j = 0; j < i; j++)
+                    for (int Count = CategorySetElement.NumberOfElements("Category"), j = 0; j < Count; j++)
                     {
                         ArrayList Category = new ArrayList();
                         CSimpleXmlElement CategoryElement = CategorySetElement.GetSimpleXmlElement("Category", j);
                         if (CategoryElement != null)
                         {
-                            for (int k = CategoryElement.NumberOfElements("Category"), m = 0; m < k; m++)
+                            for (int ValueCount = CategoryElement.NumberOfElements("Category"), m = 0; m < ValueCount; m++)
                             {
                                 string CategoryValue = CategoryElement.GetElement("Category", m).Trim();
                                 Category.Add(CategoryValue);
@@ -235,7 +234,7 @@ namespace WebBrowserApp
                 CSimpleXmlElement MetaDescriptionsElement = ParentElement.GetSimpleXmlElement("MetaDescriptions");
                 if (MetaDescriptionsElement != null)
                 {
-                    for (int i = MetaDescriptionsElement.NumberOfElements("MetaDescription"), j = 0; j < i; j++)
+                    for (int Count = MetaDescriptionsElement.NumberOfElements("MetaDescription"), j = 0; j < Count; j++)
                     {
                         String MetaDescription = MetaDescriptionsElement.GetElement("MetaDescription", j).Trim();
                         mMetaDescriptions.Add(MetaDescription);
