@@ -399,8 +399,7 @@ namespace WebBrowserApp
                     {
                         // Null when no row is selected, the row lacks a URL column, or Tag is not
                         // a CPageWithFields.
-                        CPageWithFields fpage = item.Tag as CPageWithFields;
-                        return fpage;
+                        return item.Tag as CPageWithFields;
                     }
                 }
                 return null;
@@ -417,8 +416,7 @@ namespace WebBrowserApp
                     GLItem item = DirectoryListView.Items[ListIndex];
                     if (item.SubItems.Count > 2)
                     {
-                        string val = item.SubItems[2].Text;
-                        return val;
+                        return item.SubItems[2].Text;
                     }
                 }
                 return "";

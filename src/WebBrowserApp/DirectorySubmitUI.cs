@@ -286,7 +286,7 @@ namespace WebBrowserApp
 		
 		private void webBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
-			bool mNext = false;
+			bool confirmed = false;
             
 			// DocumentCompleted can fire once per frame, so the work runs only when the whole
 			// browser reports Complete.
@@ -304,7 +304,7 @@ namespace WebBrowserApp
 				if (docText.Contains("link submitted and awaiting")
                     || docText.Contains("link submitted for review")) {
 					this.LastLoadSuccess = true;
-					mNext = true;
+					confirmed = true;
 				} else {
 					this.LastLoadSuccess = false;
 				}
@@ -327,7 +327,7 @@ namespace WebBrowserApp
 				if (this.AutoNext) {
 					// Moving on to the next directory happens only when AutoNext is set and the
 					// page showed a submission confirmation.
-					if (mNext) {
+					if (confirmed) {
                         this.ActionLoadNext();
                     }
 				}
@@ -353,41 +353,40 @@ namespace WebBrowserApp
 			this.mOriginalCategories = this.mSiteData.Categories;
 		}
 
-		public string DeletedDirsFile(string FilePath)
+		public string DeletedDirsFile(string FolderPath)
 		{
             // The deleted list lives in a file named deleted.dirs inside the given folder.
-            string result = System.IO.Path.Combine(FilePath, "deleted.dirs");
-            return result;
+            return System.IO.Path.Combine(FolderPath, "deleted.dirs");
         }
 		
-		public void LoadDeletedDirs(string FilePath)
+		public void LoadDeletedDirs(string FolderPath)
 		{
-			this.directoryListControl.LoadDeletedURLS(this.DeletedDirsFile(FilePath));
+			this.directoryListControl.LoadDeletedURLS(this.DeletedDirsFile(FolderPath));
 		}
 		
-		public void DeleteDirectory(string FilePath)
+		public void DeleteDirectory(string FolderPath)
 		{
-			string result = this.mURL;
-			string tempFile = this.DeletedDirsFile(FilePath);
+			string deletedURL = this.mURL;
+			string deletedDirsFile = this.DeletedDirsFile(FolderPath);
 			try {
                 // The current URL is appended to the end of the existing deleted list.
-                string[] lines = File.ReadAllLines(tempFile);
+                string[] lines = File.ReadAllLines(deletedDirsFile);
                 string[] newFileLines = new string[lines.Length+1];
                 for (int i = 0; i < lines.Length;i++ ) {
                     newFileLines[i] = lines[i];
                 }
-                newFileLines[newFileLines.Length - 1] = result;
-                File.WriteAllLines(tempFile, newFileLines);
-                this.directoryListControl.DeleteURL(result);
+                newFileLines[newFileLines.Length - 1] = deletedURL;
+                File.WriteAllLines(deletedDirsFile, newFileLines);
+                this.directoryListControl.DeleteURL(deletedURL);
 
             } catch (Exception) {
 				// If the deleted list cannot be read, for example because it does not exist yet,
 				// this URL is appended to it, which creates the file when it is missing.
 				try {
                     string[] lines = new string[1];
-                    lines[lines.Length - 1] = result;
-                    File.AppendAllLines(tempFile, lines);
-                    this.directoryListControl.DeleteURL(result);
+                    lines[lines.Length - 1] = deletedURL;
+                    File.AppendAllLines(deletedDirsFile, lines);
+                    this.directoryListControl.DeleteURL(deletedURL);
 
                 } catch (Exception ) {
 				}
@@ -411,13 +410,13 @@ namespace WebBrowserApp
 				try {
 					string elVal = this.mElement.GetAttribute("Value");
 					if (elVal != null) {
-						CComboChoice state = this.mFillForm.ChoiceForValue(elVal);
-						if (state != null) {
+						CComboChoice choice = this.mFillForm.ChoiceForValue(elVal);
+						if (choice != null) {
 							ArrayList cats = this.siteDataControl.SiteData.Categories;
-							bool fieldsChanged = this.mFieldData.AddCategory(state.Names, cats);
+							bool categoryAdded = this.mFieldData.AddCategory(choice.Names, cats);
 							// The category strings are refreshed and the data flagged as edited
 							// only when AddCategory reports a change.
-							if (fieldsChanged) {
+							if (categoryAdded) {
 								this.siteDataControl.RefreshCatStrings(cats);
 								this.mDataEdited = true;
 							}
